@@ -1,0 +1,215 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Text;
+using System.Text.RegularExpressions;
+
+using StorytellerEngine.Services;
+
+namespace StorytellerEngine.Runtimes.Console;
+
+public class StdInOutScreenService : IScreenService
+{
+    public bool SingleDigitInput { get; set; }
+
+    public bool SupportPaging => true;
+
+    public bool SupportPausing => true;
+
+    public void Clear() => System.Console.Clear();
+
+    private void SetTitle(string str) => System.Console.Title = str;
+
+    public void SetTitle(string title, string roomname, int currentScore, int maxScore, int numberOfAchievements)
+        => SetTitle(roomname + " - Score: " + currentScore + " out of " + maxScore);
+
+    public void ShowDialogOptions(ICollection<DialogOption> options)
+    {
+        foreach (var option in options)
+        {
+            WriteLine($"{option.Number}. {option.Text}");
+        }
+
+        WriteLine("");
+        SingleDigitInput = true;
+    }
+
+    public void HideDialogOptions() => SingleDigitInput = false;
+
+    public void ShowPrompt()
+    {
+        System.Console.WriteLine();
+        System.Console.Write(">");
+    }
+
+    public void ShowQuestionPrompt()
+    {
+        System.Console.WriteLine();
+        System.Console.Write("[yes/no]? ");
+    }
+
+    private static readonly Regex colorRegex = new Regex(
+        @"^(?:{(?<colorBefore>red|yellow|cyan|blue|green|white|)})?(?<word>[^\s{}]+)(?:{(?<colorAfter>red|yellow|cyan|blue|green|white|)}(?<suffix>[,.!\[\]])?)?$");
+
+    private ConsoleColor ParseColorCode(string s) => s switch
+    {
+        "red" => ConsoleColor.Red,
+        "cyan" => ConsoleColor.Cyan,
+        "yellow" => ConsoleColor.Yellow,
+        "green" => ConsoleColor.Green,
+        "blue" => ConsoleColor.Blue,
+        "white" => ConsoleColor.White,
+        _ => ConsoleColor.Gray,
+    };
+
+    public void WriteLine(string str)
+    {
+        var lineWidth = System.Console.BufferWidth;
+        var consoleHeight = System.Console.WindowHeight;
+        StringBuilder currentLine = new StringBuilder(lineWidth + 2);
+        System.Console.ForegroundColor = ConsoleColor.Gray;
+
+        int linesWritten = 0;
+        int charsInLine = 0;
+        int lastPause = 0;
+
+        void WriteCurrentLine(bool newLine)
+        {
+            if (newLine)
+            {
+                System.Console.WriteLine(currentLine.ToString());
+                linesWritten++;
+                PauseAfterScreenful();
+                charsInLine = 0;
+            }
+            else
+            {
+                System.Console.Write(currentLine.ToString());
+                charsInLine += currentLine.Length;
+            }
+
+            currentLine.Clear();
+        }
+
+        void PauseAfterScreenful()
+        {
+            if (linesWritten - lastPause + 2 > consoleHeight)
+            {
+                lastPause = linesWritten;
+                System.Console.Write("--more--");
+                System.Console.ReadKey();
+                System.Console.Write("\r            \r");
+            }
+        }
+
+        using StringReader reader = new StringReader(str);
+        while (true)
+        {
+            string sentence = reader.ReadLine();
+            if (sentence == null)
+            {
+                break;
+            }
+
+            sentence = sentence.Trim();
+
+            if (sentence.Length == 0)
+            {
+                if (currentLine.Length <= 0 && charsInLine <= 0)
+                {
+                    continue;
+                }
+
+                System.Console.WriteLine(currentLine.ToString());
+                linesWritten++;
+                PauseAfterScreenful();
+                System.Console.WriteLine();
+                linesWritten++;
+                PauseAfterScreenful();
+                currentLine.Clear();
+                charsInLine = 0;
+            }
+            else if (sentence.Length == 1 && sentence[0] == '$')
+            {
+                if (currentLine.Length <= 0 && charsInLine <= 0)
+                {
+                    continue;
+                }
+
+                System.Console.WriteLine(currentLine.ToString());
+                currentLine.Clear();
+                linesWritten += 2;
+                charsInLine = 0;
+                PauseAfterScreenful();
+            }
+            else if (sentence[0] == '#')
+            {
+                System.Console.ForegroundColor = ConsoleColor.White;
+                System.Console.WriteLine(sentence.Substring(1).Trim());
+                System.Console.ForegroundColor = ConsoleColor.Gray;
+                linesWritten++;
+                PauseAfterScreenful();
+            }
+            else
+            {
+                foreach (var tokenUnEn in sentence.Split(
+                    new char[] { ' ' },
+                    StringSplitOptions.RemoveEmptyEntries))
+                {
+                    string color1 = null;
+                    string color2 = null;
+                    string suffix = null;
+                    string token = tokenUnEn;
+                    if (colorRegex.IsMatch(token))
+                    {
+                        Match theMatch = colorRegex.Match(token);
+                        if (theMatch.Groups["colorBefore"].Success)
+                        {
+                            color1 = theMatch.Groups["colorBefore"].ToString();
+                        }
+
+                        if (theMatch.Groups["colorAfter"].Success)
+                        {
+                            color2 = theMatch.Groups["colorAfter"].ToString();
+                        }
+
+                        if (theMatch.Groups["suffix"].Success)
+                        {
+                            suffix = theMatch.Groups["suffix"].ToString();
+                        }
+
+                        token = theMatch.Groups["word"].ToString();
+                    }
+
+                    if (color1 != null)
+                    {
+                        WriteCurrentLine(false);
+                        System.Console.ForegroundColor = ParseColorCode(color1);
+                    }
+
+                    if (token.Length + currentLine.Length + charsInLine + 1 >= lineWidth)
+                    {
+                        WriteCurrentLine(true);
+                    }
+
+                    currentLine.Append(token + (suffix == null ? " " : ""));
+
+                    if (color2 != null)
+                    {
+                        WriteCurrentLine(false);
+                        System.Console.ForegroundColor = ParseColorCode(color2);
+                        if (suffix != null)
+                        {
+                            currentLine.Append(suffix + " ");
+                        }
+                    }
+                }
+            }
+        }
+
+        if (currentLine.Length > 0 || linesWritten == 0)
+        {
+            WriteCurrentLine(true);
+        }
+    }
+}

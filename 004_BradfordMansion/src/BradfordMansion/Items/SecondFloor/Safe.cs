@@ -1,0 +1,16 @@
+using StorytellerEngine.GameLibrary.DSL;
+using StorytellerEngine.GameEntities;
+
+namespace BradfordMansion.Game.Items.SecondFloor;
+
+[Words("metallic,safe")]
+public class Safe : Container
+{
+	public Safe() : base("Safe")
+	{
+		this.ShortDescription = "metallic safe";
+		this.LongDescription = "A metallic safe, fixed to the shelf and wall. There is a dial on the door of the safe.";
+		Flags |= ItemFlags.IsTransparent | ItemFlags.IsOpenable | ItemFlags.IsLockable;
+		SetState(ItemState.Closed | ItemState.Locked);
+	}
+}
