@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using Newtonsoft.Json.Linq;
-using ISE;
 using StorytellerEngine.Parser.Dictionary;
 
 namespace StorytellerEngine.Parser

@@ -1,7 +1,9 @@
 using StorytellerEngine.GameEntities;
+using StorytellerEngine.GameLibrary.DSL;
 using BradfordMansion.Game.Items.SecondFloor;
 namespace BradfordMansion.Game.Actors;
 
+[Words("maid")]
 public class Maid : WanderingActor
 {
 	public Maid() : base("Maid")

@@ -36,7 +36,7 @@ namespace StorytellerEngine.GameEntities
 		public Actor(string internalId) : base(internalId)
 		{
 			Flags |= ItemFlags.SilentContainer;
-			Flags &= ~ItemFlags.AnnounceOpenClosed;
+			Flags &= ~(ItemFlags.AnnounceOpenClosed | ItemFlags.Silent);
 		}
 
 		protected override void SaveItem(GameObjectData saveState)

@@ -268,7 +268,7 @@ namespace StorytellerEngine.GameEntities
 
 		public virtual void ExplainWhyCannotAdd(Item item)
 		{
-			this.Say(TheDesc.Capitalize() + " is closed. Open it first.");
+			Say(TheDesc.Capitalize() + " is closed. Open it first.");
 		}
 
 		public virtual bool CanRemoveContent(Item item)
@@ -288,7 +288,7 @@ namespace StorytellerEngine.GameEntities
 
 		public virtual void ExplainWhyCannotRemove(Item item)
 		{
-			this.Say("You cannot currently reach " + item.TheDesc + ".");
+			Say("You cannot currently reach " + item.TheDesc + ".");
 		}
 
 		public bool CanSeeContent()
@@ -368,7 +368,7 @@ namespace StorytellerEngine.GameEntities
 
 			if (HasFlag(ItemFlags.Lockable) && HasState(ItemState.Locked))
 			{
-				this.Say(TheDesc.Capitalize() + " " + IsOrAre + " locked.");
+				Say(TheDesc.Capitalize() + " " + IsOrAre + " locked.");
 				return true;
 			}
 
@@ -379,7 +379,7 @@ namespace StorytellerEngine.GameEntities
 			}
 			else
 			{
-				this.Say(TheDesc.Capitalize() + " " + IsOrAre + " already open.");
+				Say(TheDesc.Capitalize() + " " + IsOrAre + " already open.");
 			}
 
 			return true;
@@ -394,7 +394,7 @@ namespace StorytellerEngine.GameEntities
 
 			if (HasState(ItemState.Closed))
 			{
-				this.Say(TheDesc.Capitalize() + " " + IsOrAre + " already closed.");
+				Say(TheDesc.Capitalize() + " " + IsOrAre + " already closed.");
 			}
 			else
 			{
@@ -407,7 +407,7 @@ namespace StorytellerEngine.GameEntities
 
 		protected virtual void ContainerOpened()
 		{
-			this.Say("You open " + TheDesc + ".");
+			Say("You open " + TheDesc + ".");
 			if (!HasFlag(ItemFlags.SilentContainer) && CanSeeContent())
 			{
 				DescribeContents(true);
@@ -416,7 +416,7 @@ namespace StorytellerEngine.GameEntities
 
 		protected virtual void ContainerClosed()
 		{
-			this.Say("You close " + TheDesc + ".");
+			Say("You close " + TheDesc + ".");
 		}
 
 		protected override bool OnLookUnder()
@@ -426,7 +426,7 @@ namespace StorytellerEngine.GameEntities
 				var stuffUnder = GetContents(ItemState.IsUnder, false);
 				if (stuffUnder.Count() == 0)
 				{
-					this.Say("You find nothing of interest under " + TheDesc + ".");
+					Say("You find nothing of interest under " + TheDesc + ".");
 				}
 				else
 				{
@@ -452,7 +452,7 @@ namespace StorytellerEngine.GameEntities
 				var stuffBehind = GetContents(ItemState.IsBehind, false);
 				if (stuffBehind.Count() == 0)
 				{
-					this.Say("You find nothing of interest behind " + TheDesc + ".");
+					Say("You find nothing of interest behind " + TheDesc + ".");
 				}
 				else
 				{

@@ -21,7 +21,7 @@ namespace StorytellerEngine
 
         private readonly IDebugService debug;
 
-        public bool        IsEngineRunning => State != EngineState.Uninitialized;
+        public bool        IsEngineRunning => State != EngineState.Terminated;
         public bool        IsGameRunning => State == EngineState.Running;
 
         public GameContext Context { get; }
@@ -272,6 +272,7 @@ namespace StorytellerEngine
                 return;
             }
 
+            Context.Game.OnStartNewGame(Context.GameState);
             Say(Context.Game.Info.GetIntroText());
             Say("");
 
@@ -329,7 +330,7 @@ namespace StorytellerEngine
         {
             string saveFilename = savename + ".sav";
 
-            if (!force && System.IO.File.Exists(saveFilename))
+            if (!force && Storage.Exists(saveFilename))
             {
                 Say($"The save file {{green}}'{savename}'{{}} already exists, overwrite (yes/no)?");
                 

@@ -5,7 +5,6 @@ using System.Reflection.Metadata.Ecma335;
 using StorytellerEngine.GameEntities.Abilities;
 using StorytellerEngine.GameLibrary;
 using StorytellerEngine.Parser;
-using StorytellerEngine.Parser.Commands;
 using StorytellerEngine.Parser.Dictionary;
 using StorytellerEngine.Utils;
 

@@ -294,6 +294,7 @@ namespace StorytellerEngine.GameEntities
                 DestinationId = destinationInternalId;
                 Flags = ExitFlags.None;
             }
+            [Newtonsoft.Json.JsonConstructor]
             public RoomExit(string destinationInternalId, ExitFlags flags)
             {
                 DestinationId = destinationInternalId;

@@ -28,6 +28,7 @@ public class EngineTextParser
         this.debug = debug;
         this.verbFilters = new Filters.VerbFilters();
         SystemCommands = new SystemCommands(this.engine);
+        InputReceived += SystemCommands.OnInputReceived;
     }
 
     public void ProcessInput(string input)
@@ -127,7 +128,7 @@ public class EngineTextParser
         }
     }
 
-    private bool ParsePlayerInput(string input)
+    internal bool ParsePlayerInput(string input)
     {
         Parser.ParsedCommand? parsedCommand = Context.Parser.Parse(Context, input);
         if (parsedCommand == null || parsedCommand.Verb == Parser.ParserDictionary.InvalidWord)

@@ -44,7 +44,7 @@ namespace StorytellerEngine
         {
             var originalContainer = originalItem.Container!;
             originalContainer.RemoveContent(originalItem);
-            originalContainer.AddContent(newItem, forceItemState: null, silent: true);
+            originalContainer.AddContent(newItem);
         }
 
         public void RemoveItem(Item item)
@@ -208,6 +208,21 @@ namespace StorytellerEngine
         {
             Items.Add(actor);
             AllGameObjects.Add(actor.InternalId, actor);
+            return actor;
+        }
+
+        /// <summary>
+        /// Adds the actor with the words of its [Words] attributes. It is also found under the ids that older
+        /// versions of the game gave it, so that their saves restore it.
+        /// </summary>
+        public T AddActor<T>(T actor, String[] previousGameVersionIds) where T : Actor
+        {
+            AddActor(actor);
+            actor.Words = GameLibrary.DSL.DSL.ParseNounsAndAdjectives(this, GameLibrary.DSL.WordsAttribute.GetWords(actor));
+            foreach (var id in previousGameVersionIds)
+            {
+                AllGameObjects[id] = actor;
+            }
             return actor;
         }
 
@@ -587,6 +602,15 @@ namespace StorytellerEngine
         internal Boolean GetBoolFromObjectState(String keyName)
         {
             return (Boolean)ObjectState[keyName];
+        }
+
+        /// <summary>
+        /// The array stored under the key: as the game stored it, or as a JArray once a save was read back.
+        /// </summary>
+        internal T[] GetArrayFromObjectState<T>(String keyName)
+        {
+            var value = ObjectState[keyName];
+            return value is JArray array ? array.ToObject<T[]>()! : (T[])value;
         }
     }
 

@@ -35,12 +35,12 @@ namespace BradfordMansion.Game
         }
         private void InitializeCommonItems(GameState game)
         {
-            game.MakeCommonItem(DSL.CreateSimpleItem(game, "ground", "The ground is hard and cold here.", "ground").WithFlags(ItemFlags.DontListProperName | ItemFlags.NotTakeable));
-            game.MakeCommonItem(DSL.CreateSimpleItem(game, "sky", "The sky is dark and covered in clouds. Rain can start any minute now.", "sky").WithFlags(ItemFlags.DontListProperName | ItemFlags.DontRenderDescription | ItemFlags.NotTakeable));
-            game.MakeCommonItem(DSL.CreateSimpleItem(game, "clouds", "The clouds look like rainclouds. Rain can start any minute now.", "dark rain,cloud clouds").WithFlags(ItemFlags.DontListProperName | ItemFlags.DontRenderDescription | ItemFlags.NotTakeable));
-            game.MakeCommonItem(DSL.CreateSimpleItem(game, "wall", "They are just walls.", "wall walls").WithFlags(ItemFlags.NotTakeable | ItemFlags.Decoration));
-            game.MakeCommonItem(DSL.CreateSimpleItem(game, "ceiling", "The ceiling is high up and you cannot reach it. Also, it doesn't really look too interesting.", "ceiling roof").WithFlags(ItemFlags.NotTakeable | ItemFlags.DontRenderDescription | ItemFlags.Decoration));
-            game.MakeCommonItem(DSL.CreateSimpleItem(game, "floor", "The floor you walk on.", "floor").WithFlags(ItemFlags.NotTakeable | ItemFlags.Decoration));
+            game.MakeCommonItem(DSL.CreateSimpleItem(game, "ground", "The ground is hard and cold here.", "ground").WithFlags(ItemFlags.Outside | ItemFlags.DontListProperName | ItemFlags.Fixed));
+            game.MakeCommonItem(DSL.CreateSimpleItem(game, "sky", "The sky is dark and covered in clouds. Rain can start any minute now.", "sky").WithFlags(ItemFlags.Outside | ItemFlags.DontListProperName | ItemFlags.DontRenderDescription | ItemFlags.Fixed));
+            game.MakeCommonItem(DSL.CreateSimpleItem(game, "clouds", "The clouds look like rainclouds. Rain can start any minute now.", "dark rain,cloud clouds").WithFlags(ItemFlags.Outside | ItemFlags.DontListProperName | ItemFlags.DontRenderDescription | ItemFlags.Fixed));
+            game.MakeCommonItem(DSL.CreateSimpleItem(game, "wall", "They are just walls.", "wall walls").WithFlags(ItemFlags.Inside | ItemFlags.Fixed | ItemFlags.Decoration));
+            game.MakeCommonItem(DSL.CreateSimpleItem(game, "ceiling", "The ceiling is high up and you cannot reach it. Also, it doesn't really look too interesting.", "ceiling roof").WithFlags(ItemFlags.Inside | ItemFlags.Fixed | ItemFlags.DontRenderDescription | ItemFlags.Decoration));
+            game.MakeCommonItem(DSL.CreateSimpleItem(game, "floor", "The floor you walk on.", "floor").WithFlags(ItemFlags.Inside | ItemFlags.Fixed | ItemFlags.Decoration));
         }
         private ActorDialog LoadActorDialogFromEmbeddedResource(string name)
         {
@@ -121,7 +121,7 @@ namespace BradfordMansion.Game
 
             DSL.CreateRoom<InsideShed>(game)
                 .AddContainedItem(DSL.CreateContainer(game, "wooden shelf", "Wooden shelves line the walls of the shed, but they are empty.", "wood wooden, shelf shelves")
-                    .WithFlags(ItemFlags.Scenery | ItemFlags.NotTakeable)
+                    .WithFlags(ItemFlags.Scenery | ItemFlags.Fixed)
                     .ActAsSurface())
                 .AddContainedItem(DSL.CreateItem<Crowbar>(game));
         }
@@ -130,7 +130,7 @@ namespace BradfordMansion.Game
             game.AddRoom<FrontOfMansion>()
                 .WithContents(
                     DSL.CreateItem<MansionDoorBell>(game),
-                    DSL.CreateSimpleItem(game, "doormat", "A furry doormat that is affixed in front of the door.", "mat doormat").WithFlags(ItemFlags.NotTakeable | ItemFlags.Movable),
+                    DSL.CreateSimpleItem(game, "doormat", "A furry doormat that is affixed in front of the door.", "mat doormat").WithFlags(ItemFlags.Fixed | ItemFlags.Movable),
                     DSL.CreateProp(game, "gothic motif", @"Mostly on the sides of the windows there is some flower like pattern used, that is
 						typical of houses that use gothic motif. Hidden amongst these flowers are some faces, grotesque, painful expressions on them.", "gothic victorian, motif element elements").WithFlags(ItemFlags.NotMovable),
                     DSL.CreateProp(game, "tower", @"The tower is on the right side of the mansion (from where you are standing). It seems to house a single
@@ -138,7 +138,7 @@ namespace BradfordMansion.Game
                     DSL.CreateProp(game, "mansion", @"The mansion is a two story building with a tower.
 						The outside is mostly red brick, with probably white sandstone used for decorating the
 						facade. There are many windows. The style it was built in suggest a late 18th century
-						origin. It has some gothic and victorian motif mixed on the outside.", "mansion", "red, brick", "white, sandstone stone", "window windows").WithFlags(ItemFlags.NotMovable).WithEntryDirection(RoomDirections.Northeast));
+						origin. It has some gothic and victorian motif mixed on the outside.", "mansion", "red, brick", "white, sandstone stone", "window windows").WithFlags(ItemFlags.NotMovable).WithEntryDirection(RoomDirections.NorthEast));
 
             DSL.CreateItem<MansionDoor>(game);
             DSL.CreateItem<MansionGate>(game);
@@ -173,13 +173,13 @@ namespace BradfordMansion.Game
             .AddContainedItem(DSL.CreateItem<Knifesharpener>(game))
             ).AddContainedItem(DSL.CreateContainer(game, "sink", "Kitchen sink with a tap.", "kitchen,sink")
             .ActAsSurface()
-            .AddContainedItem(CommonItemsDSL.CreateCommonItem<StorytellerEngine.GameEntities.CommonItems.WaterTap>(game, "KitchenTap", "tap", "An ordinary water tap", "hot cold,tap watertap", (id) => new StorytellerEngine.GameEntities.CommonItems.WaterTap(id))));
+            .AddContainedItem(CommonItemsDSL.CreateCommonItem<StorytellerEngine.GameEntities.CommonItems.WaterTap>(game, "KitchenTap", "tap", "An ordinary water tap", new[] { "hot cold,tap watertap" }, (id) => new StorytellerEngine.GameEntities.CommonItems.WaterTap(id))));
 
             DSL.CreateItem<CupOfWater>(game);
             DSL.CreateItem<CupOfSoapWater>(game);
 
             game.AddRoom(new SittingRoom())
-                .AddContainedItem(DSL.CreateContainer(game, "box", "A simple cardboard box, with a label attached.", "cardboard, box").WithFlags(ItemFlags.NotTakeable | ItemFlags.DontListInRoomDescription).ActAsBox().IsClosed().ListInRoom()
+                .AddContainedItem(DSL.CreateContainer(game, "box", "A simple cardboard box, with a label attached.", "cardboard, box").WithFlags(ItemFlags.Fixed | ItemFlags.DontListInRoomDescription).ActAsBox().IsClosed().ListInRoom()
                     .AddContainedItem(DSL.CreateItem<SmallSack>(game)))
                 .AddContainedItem(DSL.CreateReadableProp(game, "label", "A label that is attached to the box. There is something written on it.", $"It says: {DSL.Quote}Please pack everything that is fragile into these cloth sacks for better protection!{DSL.Quote}", $"It reads: {DSL.Quote}Please pack everything that is fragile into these cloth sacks for better protection!{DSL.Quote}", "label"));
 
@@ -190,9 +190,9 @@ namespace BradfordMansion.Game
                 .ActAsSurface()
                 .WithContents(
                 DSL.CreateItem<SmallSoapBar>(game)
-                , CommonItemsDSL.CreateCommonItem<StorytellerEngine.GameEntities.CommonItems.WaterTap>(game, "ToiletTap", "tap", "An ordinary water tap", "hot cold, tap watertap", (id) => new StorytellerEngine.GameEntities.CommonItems.WaterTap(id))
+                , CommonItemsDSL.CreateCommonItem<StorytellerEngine.GameEntities.CommonItems.WaterTap>(game, "ToiletTap", "tap", "An ordinary water tap", new[] { "hot cold, tap watertap" }, (id) => new StorytellerEngine.GameEntities.CommonItems.WaterTap(id))
                 )
-                , DSL.CreateItemWithId(game, "ToiletToilet", "toilet", "A white porcelain toilet.", "white porcelain, toilet").AsDecoration().On(Dictionary.Verbs.Use, () =>
+                , DSL.CreateItemWithId(game, "ToiletToilet", "toilet", "A white porcelain toilet.", "white porcelain, toilet").AsDecoration().On(StorytellerEngine.Parser.Dictionary.Verbs.Use, () =>
                 {
                     game.Context.Engine.Say("It would be inappropriate to use someone else's toilet when you are on a business visit. Besides, you don't even have to go.");
                     return true;
@@ -213,11 +213,11 @@ namespace BradfordMansion.Game
             DSL.CreateItem<WineGlassWithDruggedWine>(game);
 
             game.AddRoom(new Library()).AddContainedItem(DSL.CreateContainer(game, "notice board", "A notice board that can be used to attach small note papers to. Currently there is a yellow and a pink note there.", "notice,board", "notice")
-                .WithFlags(ItemFlags.NotMovable | ItemFlags.NotTakeable)
+                .WithFlags(ItemFlags.NotMovable | ItemFlags.Fixed)
                 .AddContainedItem(DSL.CreateItem<YellowNote>(game))
                 .AddContainedItem(DSL.CreateItem<PinkNote>(game))
                 ).AddContainedItem(DSL.CreateContainer(game, "wooden shelf", "Wooden shelves line the walls of the library room, filled with thousands of books.", "wood wooden, shelf shelves")
-                .WithFlags(ItemFlags.NotMovable | ItemFlags.NotTakeable)
+                .WithFlags(ItemFlags.NotMovable | ItemFlags.Fixed)
                 .ActAsSurface()
                 ).AddContainedItem(DSL.CreateContainer(game, "book", "Random books of fiction, history, cooking, housekeeping - nothing that would really help you find the will.", "book books")
                 .WithFlags(ItemFlags.NotMovable | ItemFlags.Scenery));
@@ -235,7 +235,7 @@ namespace BradfordMansion.Game
                 .AddContainedItem(DSL.CreateContainer(game, "cardboard box", "A plain cardboard box, with a black thunder symbol printed on the side", "cardboard, box")
                     .ActAsBox()
                     .IsClosed()
-                    .WithFlags(ItemFlags.NotTakeable | ItemFlags.TakeableInDark)
+                    .WithFlags(ItemFlags.Fixed | ItemFlags.TakeableInDark)
                     .AddContainedItem(DSL.CreateItem<CircuitBreaker>(game))
                     );
 
@@ -246,7 +246,7 @@ namespace BradfordMansion.Game
             DSL.CreateItem<TerraceDoor>(game);
 
             game.AddRoom(new MaidsRoom()).AddContainedItem(CommonItemsDSL.CreateBed(game, "MaidsRoom_Bed", "bed", "A narrow bed covered with a gray blanket.", "narrow, bed"))
-                .AddContainedItem(DSL.CreateContainerWithId(game, "MaidsRoom_Blanket", "blanket", "An ordinary gray blanket", "gray, blanket").ActAsUnderHider().WithFlags(ItemFlags.NotTakeable))
+                .AddContainedItem(DSL.CreateContainerWithId(game, "MaidsRoom_Blanket", "blanket", "An ordinary gray blanket", "gray, blanket").ActAsUnderHider().WithFlags(ItemFlags.Fixed))
                 .AddContainedItem(DSL.CreateContainerWithId(game, "MaidsRoom_Cupboard", "large cupboard", "A large wooden cupboard, probably serves to store the clothes or other personal things of the maid.", "large, cupboard")
                        .ActAsBox()
                        .IsClosed()
@@ -439,14 +439,14 @@ namespace BradfordMansion.Game
                 )
                 .AddContainedItem(DSL.CreateItem<SafeDial>(game))
                 .AddContainedItem(DSL.CreateContainer(game, "wooden shelf", "Wooden shelves line the walls of the tower room, filled with books.", "wood wooden, shelf shelves")
-                    .WithFlags(ItemFlags.NotTakeable | ItemFlags.Scenery)
+                    .WithFlags(ItemFlags.Fixed | ItemFlags.Scenery)
                     .ActAsSurface()
                     .AddContainedItem(DSL.CreateContainer(game, "book", "Random books of fiction, nothing interesting.", "book books")
-                        .WithFlags(ItemFlags.NotTakeable | ItemFlags.Movable))
+                        .WithFlags(ItemFlags.Fixed | ItemFlags.Movable))
                 )
-                .AddContainedItem(DSL.CreateContainer(game, "desk", "An old wooden desk stands in the middle of the room. Judging from the ornate style, this is probably an antique desk. There are some drawers on it as well, otherwise the surface is clean and empty.", "wood antique, desk").WithFlags(ItemFlags.NotTakeable | ItemFlags.NotMovable).ActAsSurface()
+                .AddContainedItem(DSL.CreateContainer(game, "desk", "An old wooden desk stands in the middle of the room. Judging from the ornate style, this is probably an antique desk. There are some drawers on it as well, otherwise the surface is clean and empty.", "wood antique, desk").WithFlags(ItemFlags.Fixed | ItemFlags.NotMovable).ActAsSurface()
                 .AddContainedItem(DSL.CreateContainer(game, "desk drawer", "The wooden desk has about 8 drawers.", "desk, drawer drawers")
-                    .WithFlags(ItemFlags.NotTakeable)
+                    .WithFlags(ItemFlags.Fixed)
                     .IsClosable().IsClosed().IsLockable().IsLocked()
                     )
                 );

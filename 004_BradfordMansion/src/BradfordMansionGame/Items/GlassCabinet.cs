@@ -10,7 +10,7 @@ public class GlassCabinet : Container {
         LongDescription = "The display cabinet is made of a light wood variant, probably pine. The inside\r\n" +
 				"\t\t\t\tis covered in red felt. The top is made of glass, to allow the viewer to observe any items\r\n" +
 				"\t\t\t\tthat might be on display.";
-        Flags = ItemFlags.Container | ItemFlags.Openable | ItemFlags.Lockable | ItemFlags.Transparent | ItemFlags.Prembeable;
+        Flags = ItemFlags.InContainer | ItemFlags.Closable | ItemFlags.Lockable | ItemFlags.Transparent | ItemFlags.Prembeable;
         State = ItemState.Closed | ItemState.Locked;
     }
     protected override bool OnOpen() {

@@ -1,9 +1,11 @@
 using StorytellerEngine.GameEntities;
+using StorytellerEngine.GameLibrary.DSL;
 using StorytellerEngine.Utils;
 using GroundFloor = BradfordMansion.Game.Items.GroundFloor;
 
 namespace BradfordMansion.Game.Actors;
 
+[Words("sleeping,butler")]
 public class Butler : Actor
 {
     public Butler() : base(nameof(Butler))

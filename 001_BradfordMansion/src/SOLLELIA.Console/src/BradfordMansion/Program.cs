@@ -25,11 +25,11 @@ namespace BradfordMansion
 			//Determine whether or not we're loading a saved game
 			if (args.Length > 0 && engine.IsSavedGame(args[0])) 
 			{
-				engine.RestoreSavedGame(args[0], resetScreen: false, priorCanvas: false);
+				engine.RestoreSavedGame(args[0]);
 			}
 			else 
 			{
-				engine.StartNewGame(resetScreen: true, priorCanvas: false);
+				engine.StartNewGame();
 				
 			}
 

@@ -91,7 +91,7 @@ public class Item
 
     protected virtual void RestoreItem(GameState game, GameObjectData data)
     {
-        this.State = data.ItemState;
+        this.State = data.ItemState ?? ItemState.None;
     }
 
     public bool ValidateState(GameState game, GameObjectData data)

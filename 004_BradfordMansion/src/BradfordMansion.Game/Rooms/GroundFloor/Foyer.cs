@@ -2,9 +2,7 @@ using BradfordMansion.Game.Actors;
 using BradfordMansion.Game.Items;
 using BradfordMansion.Game.Rooms.SecondFloor;
 using StorytellerEngine.GameEntities;
-using StorytellerEngine.GameEntities.Actors;
 using StorytellerEngine.GameLibrary.DSL;
-using StorytellerEngine.GameLibrary.DSL.EntityFinding;
 
 namespace BradfordMansion.Game.Rooms.GroundFloor
 {

@@ -1,7 +1,6 @@
 using BradfordMansion.Game.Items;
 using BradfordMansion.Game.Items.GroundFloor;
 using StorytellerEngine.GameEntities;
-using StorytellerEngine.GameEntities.Actors;
 using StorytellerEngine.GameLibrary.DSL;
 
 namespace BradfordMansion.Game.Rooms.GroundFloor

@@ -1,6 +1,5 @@
 using StorytellerEngine.GameLibrary.DSL;
 using BradfordMansion.Game.Items.SecondFloor;
-using StorytellerEngine.GameEntities.Actors;
 
 namespace BradfordMansion.Game.Rooms.SecondFloor
 {

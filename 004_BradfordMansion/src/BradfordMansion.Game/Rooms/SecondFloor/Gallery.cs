@@ -1,4 +1,3 @@
-using StorytellerEngine.GameEntities.Actors;
 using StorytellerEngine.GameLibrary.DSL;
 
 namespace BradfordMansion.Game.Rooms.SecondFloor

@@ -1,5 +1,4 @@
 using StorytellerEngine.GameEntities;
-using StorytellerEngine.GameEntities.Actors;
 using StorytellerEngine.GameLibrary.DSL;
 
 namespace BradfordMansion.Game.Rooms.SecondFloor
@@ -15,7 +14,7 @@ to the wall -
 probably for mood lighting or something. The only exit leads north.";
 
             Exits.NorthTo<SecondFloorLanding>();
-            Exits.WestTo<Items.SecondFloor.SecretPassage>(ExitFlags.Hidden);
+            Exits.WestTo<Items.SecondFloor.SecretPassage>(ExitFlags.Secret);
         }
     }
 }

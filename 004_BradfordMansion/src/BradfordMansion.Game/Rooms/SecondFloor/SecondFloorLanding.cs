@@ -1,5 +1,4 @@
 using BradfordMansion.Game.Rooms.GroundFloor;
-using StorytellerEngine.GameEntities.Actors;
 using StorytellerEngine.GameLibrary.DSL;
 
 namespace BradfordMansion.Game.Rooms.SecondFloor

@@ -12,7 +12,7 @@ public class CircuitBreakerBox : Prop
 		this.ShortDescription = "circuit breaker box";
 		this.LongDescription = @"A standard issue circuit breaker box, constructed of metal.
 				The box has a keypad on it.";
-		Flags |= ItemFlags.IsOpenable | ItemFlags.IsLockable;
+		Flags |= ItemFlags.Closable | ItemFlags.Lockable;
 		State |= ItemState.Closed | ItemState.Locked;
 	}
 	public override void Describe(bool byVerb = false)

@@ -40,7 +40,7 @@ public class Cup : Item
 		CupOfWater cupOfWater = GameState.Find<CupOfWater>();
 		Container parentContainer = Container;
 		parentContainer.RemoveContent(this);
-		parentContainer.AddContent(cupOfWater, replaceState: true);
+		parentContainer.AddContent(cupOfWater);
 		if (!HasItemFlag("FilledWithWater"))
 		{
 			SetItemFlag("FilledWithWater");

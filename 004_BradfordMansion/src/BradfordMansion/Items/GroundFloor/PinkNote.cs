@@ -11,6 +11,6 @@ public class PinkNote : ReadableProp
 		this.ShortDescription = "pink post-it note";
 		this.LongDescription = @"A pink post-it note with something written on it.";
 		this.ReadDescription = @"""Please don't take books out of the library! Thank you! /Lord Bradford""";
-		Flags |= ItemFlags.IsContainer;
+		Flags |= ItemFlags.InContainer;
 	}
 }

@@ -11,7 +11,7 @@ public class YellowNote : ReadableProp
 		this.ShortDescription = "yellow post-it note";
 		this.LongDescription = @"A yellow post-it note with something written on it.";
 		this.ReadDescription = @"""For servicemen: code for circuit breaker box is 924811.""";
-		Flags |= ItemFlags.IsContainer;
+		Flags |= ItemFlags.InContainer;
 	}
     protected override bool OnRead()
     {

@@ -10,7 +10,7 @@ public class Safe : Container
 	{
 		this.ShortDescription = "metallic safe";
 		this.LongDescription = "A metallic safe, fixed to the shelf and wall. There is a dial on the door of the safe.";
-		Flags |= ItemFlags.IsTransparent | ItemFlags.IsOpenable | ItemFlags.IsLockable;
+		Flags |= ItemFlags.Transparent | ItemFlags.Closable | ItemFlags.Lockable;
 		SetState(ItemState.Closed | ItemState.Locked);
 	}
 }

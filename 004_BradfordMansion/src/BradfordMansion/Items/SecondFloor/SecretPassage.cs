@@ -8,6 +8,7 @@ public class SecretPassage : TravelThroughRoom
 {
     public SecretPassage() : base("SecretPassage")
     {
+        Flags |= ItemFlags.SilentContainer;
     }
     public override bool CanEnter()
     {

@@ -10,7 +10,7 @@ public class CellarLightSwitch : Lightswitch
     {
         ShortDescription = "lightswitch";
         LongDescription = "Looks like the light switch for the cellar.";
-        Flags |= ItemFlags.Known;
+        Flags |= ItemFlags.VisibleInDarkness;
         RoomsConnectedToSwitch = new[] { "Larder", "RootCellar", "WineCellar" };
     }
 

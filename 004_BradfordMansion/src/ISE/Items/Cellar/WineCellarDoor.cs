@@ -11,7 +11,7 @@ public class WineCellarDoor : Door
         IsLockable();
         IsClosed();
         IsLocked();
-        MyKey = nameof(Garden.WineCellarKey);
+        MyKey = nameof(GroundFloor.WineCellarKey);
     }
 
     protected override bool OnUnlockWith(Item withObject)

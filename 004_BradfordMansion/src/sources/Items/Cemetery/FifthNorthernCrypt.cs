@@ -48,7 +48,7 @@ is just an empty space, no casket, no urn, nothing. Which is very strange.");
 
                 ReadableProp note = GameState.Find<ReadableProp>("CryptNote");
                 Item fifthNorthernCryptInside = GameState.Find<FifthNorthernCryptInside>(null);
-                fifthNorthernCryptInside.UnsetState(ItemState.CLOSED);
+                fifthNorthernCryptInside.UnsetState(ItemState.Closed);
                 if (key.Container == fifthNorthernCryptInside)
                 {
                     Say($"On closer inspection you notice {key.ADesc} and {note.TheDesc} inside the crypt.");

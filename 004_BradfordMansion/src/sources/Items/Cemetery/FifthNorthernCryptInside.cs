@@ -10,7 +10,7 @@ public class FifthNorthernCryptInside : Container
     {
         ShortDescription = "fifth northern crypt";
         LongDescription = "";
-        Flags |= (ItemFlags.NODESC | ItemFlags.SECRET);
-        SetState(ItemState.CLOSED);
+        Flags |= (ItemFlags.NODESC | ItemFlags.Secret | ItemFlags.Closable);
+        SetState(ItemState.Closed);
     }
 }

@@ -24,7 +24,7 @@ public class MansionGate : Door
     {
         bool canEnter = true;
 
-        if (HasState(ItemState.CLOSED))
+        if (HasState(ItemState.Closed))
         {
             canEnter = base.CanEnter();
         }

@@ -16,12 +16,12 @@ garden, that stretches behind the mansion.";
         IsLockable();
         IsClosed();
         IsLocked();
-        MyKey = nameof(TerraceKey);
+        MyKey = nameof(SecondFloor.TerraceKey);
     }
 
     protected override bool OnOpen()
     {
-        if (HasState(ItemState.LOCKED))
+        if (HasState(ItemState.Locked))
         {
             GameState.SetGameFlag("TriedToGoOutside");
         }
@@ -31,7 +31,7 @@ garden, that stretches behind the mansion.";
 
     protected override bool OnUnlock()
     {
-        if (HasState(ItemState.LOCKED))
+        if (HasState(ItemState.Locked))
         {
             GameState.SetGameFlag("TriedToGoOutside");
         }
@@ -41,7 +41,7 @@ garden, that stretches behind the mansion.";
 
     protected override bool OnLookAt()
     {
-        if (HasState(ItemState.LOCKED))
+        if (HasState(ItemState.Locked))
         {
             GameState.SetGameFlag("TriedToGoOutside");
         }
@@ -51,7 +51,7 @@ garden, that stretches behind the mansion.";
 
     protected override bool OnExamine()
     {
-        if (HasState(ItemState.LOCKED))
+        if (HasState(ItemState.Locked))
         {
             GameState.SetGameFlag("TriedToGoOutside");
         }
@@ -61,14 +61,14 @@ garden, that stretches behind the mansion.";
 
     protected override bool OnUnlockWith(Item withObject)
     {
-        if (HasState(ItemState.LOCKED))
+        if (HasState(ItemState.Locked))
         {
             GameState.SetGameFlag("TriedToGoOutside");
         }
         
         bool unlocked = base.OnUnlockWith(withObject);
 
-        if (unlocked && !HasState(ItemState.LOCKED) && !GameState.HasGameFlag("TerraceUnlocked"))
+        if (unlocked && !HasState(ItemState.Locked) && !GameState.HasGameFlag("TerraceUnlocked"))
         {
             GameState.SetGameFlag("TerraceUnlocked");
             GameState.AddScore(3);

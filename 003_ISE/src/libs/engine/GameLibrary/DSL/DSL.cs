@@ -12,6 +12,7 @@ namespace StorytellerEngine.GameLibrary.DSL;
 public static class DSL
 {
     public static readonly string EmptyWords = "";
+    public static readonly string Quote = "\"";
 
     /// <summary>
     /// Create a new item using the supplied words.

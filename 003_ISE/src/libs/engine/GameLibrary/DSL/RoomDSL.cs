@@ -5,7 +5,7 @@ namespace StorytellerEngine.GameLibrary.DSL;
 
 public static class RoomDSL
 {
-    public static TRoom AddActor<TRoom>(this TRoom room, Actor actor, RoomDirections entryDirection)
+    public static TRoom AddActor<TRoom>(this TRoom room, Actor actor, RoomDirections entryDirection = RoomDirections.None)
         where TRoom : Room
     {
         actor.EnterNewLocation(room, entryDirection);

@@ -15,9 +15,9 @@ public class Cellar : DarkRoom {
         DarkDescription = $@"It is very dark down here without lights, you cannot really go further
 				than the stairs. Above you is the kitchen. There is
                 a lightswitch on the wall here.";
-        UpTo<CellarTrapdoor>(Exits);
-        NorthTo<Larder>(Exits);
-        SouthTo<RootCellar>(Exits);
-        EastTo<WineCellarDoor>(Exits);
+        Exits.UpTo<CellarTrapdoor>();
+        Exits.NorthTo<Larder>();
+        Exits.SouthTo<RootCellar>();
+        Exits.EastTo<WineCellarDoor>();
     }
 }

@@ -10,6 +10,6 @@ public class Larder : DarkRoom {
 				near the wall that keep the place cool. A large slab of meat hangs from the ceiling,
 				otherwise the room seems empty. A passage leads back south.";
         DarkDescription = $"It is very dark here, you see nothing.";
-        SouthTo<Cellar>(Exits);
+        Exits.SouthTo<Cellar>();
     }
 }

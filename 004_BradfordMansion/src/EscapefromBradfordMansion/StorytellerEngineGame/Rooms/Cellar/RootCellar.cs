@@ -13,6 +13,6 @@ public class RootCellar : DarkRoom {
 				most are empty at the moment. Only a single one contains some potatoes. The only exit
 				is to the north.";
         DarkDescription = $@"It is very dark here, you see nothing.";
-        NorthTo<Cellar>(Exits);
+        Exits.NorthTo<Cellar>();
     }
 }

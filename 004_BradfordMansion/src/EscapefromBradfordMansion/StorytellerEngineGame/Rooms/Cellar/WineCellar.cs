@@ -9,6 +9,6 @@ public class WineCellar : DarkRoom {
         LongDescription = $@"This is the wine cellar. The walls are lined with racks
 that can hold wine.";
         DarkDescription = $@"It is very dark here, you see nothing.";
-        WestTo<BradfordMansion.Game.Items.Cellar.WineCellarDoor>(Exits);
+        Exits.WestTo<BradfordMansion.Game.Items.Cellar.WineCellarDoor>();
     }
 }

@@ -11,7 +11,7 @@ but the separete gate and the number of graves here would suggest that probably 
 the Bradfords. A tall green gate
 leads north, back towards the mansion. The cemetery continues to the east, where there is also
 a tall mausoleum.";
-        NorthTo<GardenGate>(Exits);
-        EastTo<FrontOfMausoleum>(Exits);
+        Exits.NorthTo<GardenGate>();
+        Exits.EastTo<FrontOfMausoleum>();
     }
 }

@@ -11,8 +11,8 @@ public class FrontOfMausoleum : OutsideRoom {
                 On the pediment someone painted the text {white}Bradford Family{} in black letters.
 				Entry to the mausoleum is
 				to the east, through a huge stone door.";
-        InTo<MausoleumDoor>(Exits);
-        EastTo<MausoleumDoor>(Exits, ExitFlags.AutoOpen);
-        WestTo<Cemetery>(Exits);
+        Exits.InTo<MausoleumDoor>();
+        Exits.EastTo<MausoleumDoor>(ExitFlags.AutoOpen);
+        Exits.WestTo<Cemetery>();
     }
 }

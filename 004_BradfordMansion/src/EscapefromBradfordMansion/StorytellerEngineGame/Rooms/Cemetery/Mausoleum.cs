@@ -11,7 +11,7 @@ public class Mausoleum : InsideRoom {
 The stench of death and decay is unmistakable. The walls are lined with both taken and empty
 crypts where the Bradfords are laid to rest. One of these has a fresh bouquet in front of it - maybe that
 is where the late Lord Bradford was laid to rest? The only exit is to the west, out the stone door.";
-        OutTo<MausoleumDoor>(Exits);
-        WestTo<MausoleumDoor>(Exits, ExitFlags.AutoOpen);
+        Exits.OutTo<MausoleumDoor>();
+        Exits.WestTo<MausoleumDoor>(ExitFlags.AutoOpen);
     }
 }

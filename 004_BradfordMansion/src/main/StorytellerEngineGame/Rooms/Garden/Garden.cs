@@ -11,10 +11,10 @@ public class Garden : OutsideRoom {
 grass is cut, the bushes are also kept from growing wildly all over the place. There is a
 vegetable garden to the west, and a shed to the east. There is also a path that leads
 south, toward the back of the graden. The mansion itself is to the north.";
-        InTo<TerraceDoor>(Exits);
-        NorthTo<TerraceDoor>(Exits);
-        WestTo<VegetableGarden>(Exits);
-        EastTo<FrontOfShed>(Exits);
-        SouthTo<SouthGarden>(Exits);
+        Exits.InTo<TerraceDoor>();
+        Exits.NorthTo<TerraceDoor>();
+        Exits.WestTo<VegetableGarden>();
+        Exits.EastTo<FrontOfShed>();
+        Exits.SouthTo<SouthGarden>();
     }
 }

@@ -8,7 +8,7 @@ public class InsideShed : InsideRoom {
         ShortDescription = "Garden shed";
         LongDescription = @"The shed is surprisingly empty. Wooden shelves line the walls, but they are
 empty. The floor is also strangely clean - usually sheds have piles of junk in them.";
-        OutTo<ShedDoor>(Exits);
-        WestTo<ShedDoor>(Exits);
+        Exits.OutTo<ShedDoor>();
+        Exits.WestTo<ShedDoor>();
     }
 }

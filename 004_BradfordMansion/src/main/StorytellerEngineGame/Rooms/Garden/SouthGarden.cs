@@ -9,7 +9,7 @@ public class SouthGarden : OutsideRoom {
         LongDescription = @"This part of the garden is overgrown with bushes and vines and
 looks very unkept. You can hardly make out the path that leads in a north-south direction. To
 the north you see the mansion and to the south a tall green gate.";
-        NorthTo<Rooms.Garden.Garden>(Exits);
-        SouthTo<GardenGate>(Exits);
+        Exits.NorthTo<Rooms.Garden.Garden>();
+        Exits.SouthTo<GardenGate>();
     }
 }

@@ -9,6 +9,6 @@ public class VegetableGarden : OutsideRoom {
 short fence. This is also where all the vegetables are grown. Some patches are still empty,
 but most of the garden looks like things have already been planted. The main garden lies
 to the east of here.";
-        EastTo<Garden>(Exits);
+        Exits.EastTo<Garden>();
     }
 }
