@@ -230,7 +230,7 @@ namespace StorytellerEngine
             // the state initializations in that case use a dummy instance :-/
             Context.Parser.Initialize(Context);
 
-            InitializeGame();
+            ResetGame();
 
             Parser = new EngineTextParser(this, debug);
         }
