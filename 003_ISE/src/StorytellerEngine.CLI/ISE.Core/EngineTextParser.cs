@@ -322,11 +322,11 @@ public class EngineTextParser
 
         if (location.HasFlag(ItemFlags.Outside))
         {
-            items = Context.GameState.CommonItems[ItemFlags.Outside];
+            items = Context.GameState.CommonItems.GetValueOrDefault(ItemFlags.Outside);
         }
         else if (location.HasFlag(ItemFlags.Inside))
         {
-            items = Context.GameState.CommonItems[ItemFlags.Inside];
+            items = Context.GameState.CommonItems.GetValueOrDefault(ItemFlags.Inside);
         }
 
         if (items != null)
