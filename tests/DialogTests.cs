@@ -61,6 +61,8 @@ option if Rich start Some money?
 option ifnot Poor start Work?
 option start Bye.
 goto start
+exit
+:end
 exit");
 
         var read = new List<string>();
@@ -97,6 +99,8 @@ exit");
     [InlineData(":start\n:next\nexit", 2)]
     [InlineData(":start\nsay Hi.\ngoto nowhere\n:end\nexit", 3)]
     [InlineData(":start\nsay Hi.\n:end\n", 3)]
+    [InlineData(":start\nsay Hi.\n:start\nexit", 3)]
+    [InlineData(":start\nsay Hi.\ngoto end\n:end\nif Rich\nexit", 6)]
     public void Load_ABrokenDialog_TheErrorNamesTheLine(string text, int line)
     {
         var error = Assert.Throws<FormatException>(() => Load(text));

@@ -11,12 +11,14 @@ namespace StorytellerEngine.Dialog;
 /// :label                                      starts a section
 /// say TEXT                                    the actor says TEXT
 /// option [once | if FLAG | ifnot FLAG] LABEL TEXT   the player may say TEXT, then the dialog goes to LABEL
-/// if FLAG / ifnot FLAG                        the rest of the section runs only if FLAG is set / not set
+/// if FLAG / ifnot FLAG                        the rest of the section runs only if FLAG is set / not set;
+///                                             otherwise the dialog goes on with the next section
 /// set FLAG / unset FLAG                       sets or clears a game flag
 /// trigger EVENT                               raises EVENT on the actor
 /// goto LABEL                                  continues with the section LABEL
-/// exit                                        ends the conversation
+/// exit                                        ends the conversation (the last instruction of its section)
 /// </code>
+/// A section ends in options, a goto or exit; the runner shows the options it collected at the end of a section.
 /// </summary>
 public class ActorDialog
 {
@@ -85,8 +87,10 @@ public class ActorDialog
 
             if (line.StartsWith(':'))
             {
+                var label = line.Substring(1).Trim();
                 if (dialog.sections.Count > 0 && dialog.sections[^1].Instructions.Count == 0) throw Error(lineNumber, "the section before is empty");
-                dialog.sections.Add((line.Substring(1).Trim(), new List<DialogInstruction>()));
+                if (dialog.sections.Any(s => s.Label == label)) throw Error(lineNumber, "there is already a section :" + label);
+                dialog.sections.Add((label, new List<DialogInstruction>()));
                 continue;
             }
             if (dialog.sections.Count == 0) throw Error(lineNumber, "an instruction before the first :label");
@@ -116,6 +120,7 @@ public class ActorDialog
         }
 
         if (dialog.sections.Count == 0 || dialog.sections[^1].Instructions.Count == 0) throw Error(lineNumber, "the last section is empty");
+        if (dialog.sections[^1].Instructions.Any(i => i.Type is DialogInstructionType.If or DialogInstructionType.IfNot)) throw Error(lineNumber, "an if in the last section has no next section to go on with");
         foreach (var (label, targetLine) in targets.Where(t => !dialog.sections.Any(s => s.Label == t.Label)))
         {
             throw Error(targetLine, "there is no section :" + label);
