@@ -179,6 +179,24 @@ exit");
         Assert.DoesNotContain(session.Screen.Options, o => o.Text == askForKey);
     }
 
+    [Theory]
+    [InlineData("Butler")]
+    [InlineData("Maid")]
+    [InlineData("Gardener")]
+    [InlineData("Dog")]
+    [InlineData("LordBradford")]
+    public void EachConversationOfTheGameOpensAndIsLeftByItsLastOption(string actor)
+    {
+        var session = new Session();
+        session.Engine.StartDialog(session.State.Find<Actor>(actor)!.Dialog);
+        Assert.InRange(session.Screen.Options.Count, 2, 9);
+
+        session.Play(session.Screen.Options.Count.ToString());
+
+        Assert.Empty(session.Screen.Options);
+        Assert.StartsWith("#In front of mansion", session.Play("look"));
+    }
+
     private static ActorDialog Load(string text) => ActorDialog.Load(new MemoryStream(Encoding.UTF8.GetBytes(text)));
 
     /// <summary>
