@@ -57,26 +57,22 @@ public class EnglishGrammarRule
         var (type, allowedIds) = tokens[tokenIndex];
         if (type == EnglishGrammarTokenType.Object)
         {
-            for (int nounIndex = wordIndex; nounIndex < words.Count; nounIndex++)
+            // Each word is tried as the noun; a word that does not end the object must be an adjective.
+            var phrase = new List<Word>();
+            for (int i = wordIndex; i < words.Count; i++)
             {
-                var noun = FindObjectWord(words[nounIndex], WordType.Noun, unknownObjects);
-                if (noun == null) continue;
-
-                var rest = Match(words, tokenIndex + 1, nounIndex + 1, unknownObjects);
-                if (rest == null) continue;
-
-                var phrase = new List<Word>();
-                for (int i = wordIndex; i < nounIndex; i++)
+                var noun = FindObjectWord(words[i], WordType.Noun, unknownObjects);
+                var rest = noun == null ? null : Match(words, tokenIndex + 1, i + 1, unknownObjects);
+                if (rest != null)
                 {
-                    var adjective = FindObjectWord(words[i], WordType.Adjective, unknownObjects);
-                    if (adjective == null) { phrase = null; break; }
-                    phrase.Add(adjective);
+                    phrase.Add(noun);
+                    phrase.AddRange(rest);
+                    return phrase;
                 }
-                if (phrase == null) continue;
 
-                phrase.Add(noun);
-                phrase.AddRange(rest);
-                return phrase;
+                var adjective = FindObjectWord(words[i], WordType.Adjective, unknownObjects);
+                if (adjective == null) return null;
+                phrase.Add(adjective);
             }
             return null;
         }

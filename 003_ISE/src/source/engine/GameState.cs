@@ -217,8 +217,7 @@ namespace StorytellerEngine
         /// </summary>
         public T AddActor<T>(T actor, String[] previousGameVersionIds) where T : Actor
         {
-            AddActor(actor);
-            actor.Words = GameLibrary.DSL.DSL.ParseNounsAndAdjectives(this, GameLibrary.DSL.WordsAttribute.GetWords(actor));
+            GameLibrary.DSL.DSL.CreateItem(this, actor);
             foreach (var id in previousGameVersionIds)
             {
                 AllGameObjects[id] = actor;
