@@ -1,4 +1,5 @@
 using StorytellerEngine.GameEntities;
+using StorytellerEngine.GameEntities.CommonItems;
 using Xunit;
 
 namespace BradfordMansion.Tests;
@@ -74,6 +75,21 @@ public class EntityTests
     }
 
     [Fact]
+    public void SurfacesAndChairsHoldWhatIsOnThem_AndChairsAreSatOnOrIn()
+    {
+        var session = new Session();
+
+        session.State.PutPlayerInLocation("Pantry");
+        Assert.Contains("On the shelves you see a small bag of carrot seeds.", session.Play("look"));
+
+        session.State.PutPlayerInLocation("DiningHall");
+        Assert.Contains("You sit on the chair.", session.Play("sit on chair"));
+        session.Play("stand up");
+        session.State.Find<Chair>("DiningHallChair")!.MakeSitIntoChair();
+        Assert.Contains("You sit in the chair.", session.Play("sit in chair"));
+    }
+
+    [Fact]
     public void ASecretExitIsNotListed()
     {
         var session = new Session();
@@ -99,5 +115,9 @@ public class EntityTests
 
         Assert.Equal(new[] { "CoatOfLordBradford" }, second.State.Player.Worn!.Select(w => w.InternalId));
         Assert.True(second.State.HasGameFlag("WearingCoatOfBradford"));
+
+        var save = second.State.Save();
+        save.Objects["SharpenedCarvingKnife"].ObjectState["Container"] = "Foyer";
+        Assert.Throws<InvalidOperationException>(() => second.State.Restore(save));
     }
 }

@@ -45,9 +45,11 @@ public class JsonWorldTests
     {
         var session = new Session(new JsonWorldGame());
         Assert.Contains("#Hall", session.Screen.Text);
+        Assert.Contains("On the shelf you see an empty jar.", session.Screen.Text);
 
         Assert.Contains("#Study", session.Play("n"));
         Assert.Contains("You take the brass key.", session.Play("take key"));
+        Assert.Equal("You drink the cold tea.\nYou cannot drink the cold tea.", session.Play("drink tea"));
         Assert.Contains("#Hall", session.Play("s"));
         Assert.Contains("The oak door is locked.", session.Play("open door"));
         Assert.Contains("You unlock the oak door with the brass key.", session.Play("unlock door with key"));

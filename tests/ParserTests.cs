@@ -122,10 +122,14 @@ public class ParserTests
         Assert.StartsWith("The large painting depicts the building of a house.", session.Play("large"));
 
         Assert.Equal(question, session.Play("put glass on painting"));
-        Assert.Equal("You cannot put the wine glass onto the small painting.", session.Play("small"));
+        Assert.StartsWith("You cannot put the wine glass onto the small painting.", session.Play("small"));
 
         Assert.Equal(question, session.Play("examine painting"));
         Assert.StartsWith("#Foyer", session.Play("e"));
+
+        Assert.Equal(question, session.Play("w", "examine painting").Split('\n').Last());
+        session.Play("restart");
+        Assert.Contains("# Introduction", session.Play("yes"));
     }
 
     private static IEnumerable<FieldInfo> WordIdFields() =>

@@ -4,7 +4,7 @@ namespace StorytellerEngine.GameEntities
 	{
 		public BehindContainer(string internalId) : base(internalId)
 		{
-			Flags &= ~ItemFlags.Silent; // We only want containers that are silent in the sense that we don't want the content be generally shown
+			Flags &= ~(ItemFlags.Silent | ItemFlags.InContainer); // We only want containers that are silent in the sense that we don't want the content be generally shown
 			Flags |= ItemFlags.BehindContainer;
 		}
 

@@ -483,7 +483,7 @@ namespace StorytellerEngine.GameEntities
 	{
 		public OnContainer(string internalId) : base(internalId)
 		{
-			Flags &= ~ItemFlags.Silent; // We only want containers that are silent in the sense that we don't want the content be generally shown
+			Flags &= ~(ItemFlags.Silent | ItemFlags.InContainer); // We only want containers that are silent in the sense that we don't want the content be generally shown
 			Flags |= ItemFlags.OnContainer;
 		}
 	}
@@ -492,7 +492,7 @@ namespace StorytellerEngine.GameEntities
 	{
 		public UnderContainer(string internalId) : base(internalId)
 		{
-			Flags &= ~ItemFlags.Silent; // We only want containers that are silent in the sense that we don't want the content be generally shown
+			Flags &= ~(ItemFlags.Silent | ItemFlags.InContainer); // We only want containers that are silent in the sense that we don't want the content be generally shown
 			Flags |= ItemFlags.UnderContainer;
 		}
 

@@ -354,7 +354,7 @@ namespace StorytellerEngine
 
         public static bool IsValidSaveName(string n)
         {
-            return Regex.IsMatch(n, "^\\w(?:\\w+\\s?)*\\w$");
+            return Regex.IsMatch(n, "^\\w+(?:\\s\\w+)*$");
         }
 
         public bool IsSavedGame(string n)

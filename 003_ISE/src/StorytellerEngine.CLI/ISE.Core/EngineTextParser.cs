@@ -106,7 +106,7 @@ public class EngineTextParser
         if (target == null)
         {
             // try explode into actual game text
-            if (ParsePlayerInput(input))
+            if (ParsePlayerInput(input) && ParseMode is EngineParseMode.MultiTargetObject or EngineParseMode.MultiTargetIndirectObject)
             {
                 this.SetNormalParseMode();
             }

@@ -106,7 +106,7 @@ public class SystemCommands
         }
         else if (!Engine.IsValidSaveName(name))
         {
-            Say($"{{red}}'{name}' cannot be the name of a save: use at least two letters or numbers, and no path.{{}}");
+            Say($"{{red}}'{name}' cannot be the name of a save: use letters or numbers, and no path.{{}}");
         }
         else
         {

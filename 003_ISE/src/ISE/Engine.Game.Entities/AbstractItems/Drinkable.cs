@@ -37,10 +37,10 @@ public class Drinkable : Item
         if (ItemDrinked())
             return true;
 
-        var next = GameState.Find<Item>(AfterDrinkItem);
+        var next = AfterDrinkItem == null ? null : GameState.Find<Item>(AfterDrinkItem);
 
         if (next == null)
-            return base.OnEat();
+            return base.OnDrink();
 
         GameState.SwapItems(this, next);
         return true;

@@ -7,7 +7,7 @@ public class Bed : Furniture
     public Bed(string internalId)
         : base(internalId)
     {
-        Flags &= ~ItemFlags.Movable;
+        Flags &= ~(ItemFlags.Movable | ItemFlags.InContainer);
         Flags |= ItemFlags.Fixed | 
                  ItemFlags.TooHeavy | 
                  ItemFlags.OnContainer |

@@ -23,8 +23,8 @@ public class Chair : Furniture
     /// </summary>
     public void MakeSitOntoChair()
     {
-        Flags &= ~(ItemFlags.SitIn | ItemFlags.SitOn);
-        Flags |= ItemFlags.OnContainer;
+        Flags &= ~(ItemFlags.SitIn | ItemFlags.InContainer);
+        Flags |= ItemFlags.OnContainer | ItemFlags.SitOn;
     }
 
     /// <summary>
@@ -32,7 +32,7 @@ public class Chair : Furniture
     /// </summary>
     public void MakeSitIntoChair()
     {
-        Flags &= ~(ItemFlags.SitIn | ItemFlags.SitOn);
-        Flags |= ItemFlags.InContainer;
+        Flags &= ~(ItemFlags.SitOn | ItemFlags.OnContainer);
+        Flags |= ItemFlags.InContainer | ItemFlags.SitIn;
     }
 }

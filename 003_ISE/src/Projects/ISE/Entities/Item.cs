@@ -102,7 +102,7 @@ public class Item
             {
                 var containerId = data.ObjectState["Container"] as string;
 
-                if (Container.InternalId != containerId)
+                if (Container?.InternalId != containerId)
                 {
                     return false;
                 }

@@ -29,7 +29,7 @@ public static class ContainerDSL
     /// </summary>
     public static TContainer ActAsSurface<TContainer>(this TContainer container) where TContainer : Container
     {
-        container.Flags &= ~(ItemFlags.Closable | ItemFlags.Lockable);
+        container.Flags &= ~(ItemFlags.Closable | ItemFlags.Lockable | ItemFlags.InContainer);
         container.Flags |= ItemFlags.Fixed | ItemFlags.Silent | ItemFlags.OnContainer;
 
         return container;
