@@ -20,14 +20,14 @@ public class SystemCommandsTests
     }
 
     [Fact]
-    public void SaveAsksBeforeOverwritingAndRefusesBadNames()
+    public async Task SaveAsksBeforeOverwritingAndRefusesBadNames()
     {
         var session = new Session();
 
         Assert.Contains("Please name the save", session.Play("save"));
         Assert.Contains("cannot be the name of a save", session.Play("save a1!"));
         Assert.Contains("{green}Done.{}", session.Play("save x"));
-        Assert.True(Task.Run(() => session.Play("save " + new string('a', 40) + "!")).Wait(TimeSpan.FromSeconds(10)));
+        Assert.Contains("cannot be the name of a save", await Task.Run(() => session.Play("save " + new string('a', 40) + "!")).WaitAsync(TimeSpan.FromSeconds(10)));
         Assert.Contains("{green}Done.{}", session.Play("save a1"));
 
         session.Play("pull rope");
