@@ -140,7 +140,7 @@ namespace StorytellerEngine
         public T? Find<T>(String? internalId = null) where T : Item
         {
             var key = internalId ?? typeof(T).Name;
-            return AllGameObjects[key] as T;
+            return AllGameObjects.GetValueOrDefault(key) as T;
         }
 
         public Boolean DoesPlayerHave<T>(String? internalId = null) where T : Item

@@ -37,7 +37,7 @@ public class Drinkable : Item
         if (ItemDrinked())
             return true;
 
-        var next = AfterDrinkItem == null ? null : GameState.Find<Item>(AfterDrinkItem);
+        var next = GameState.Find<Item>(AfterDrinkItem);
 
         if (next == null)
             return base.OnDrink();
