@@ -352,15 +352,15 @@ namespace StorytellerEngine
             }
         }
 
-        public static bool IsValidSaveName(string n)
+        public static bool IsValidSaveName(string saveName)
         {
-            return Regex.IsMatch(n, "^\\w+(?:\\s\\w+)*$");
+            return Regex.IsMatch(saveName, "^\\w+(?:\\s\\w+)*$");
         }
 
-        public bool IsSavedGame(string n)
+        public bool IsSavedGame(string saveName)
         {
-            if (!IsValidSaveName(n)) return false;
-            string saveFilename = n + ".sav";
+            if (!IsValidSaveName(saveName)) return false;
+            string saveFilename = saveName + ".sav";
             return Storage.Exists(saveFilename);
         }
 
@@ -465,9 +465,9 @@ namespace StorytellerEngine
                     if (command.Contains("|"))
                     {
                         // ReSharper disable once PossibleNullReferenceException
-                        string[] secrets = command.Split(new[]{'|'}, StringSplitOptions.RemoveEmptyEntries).Select(s => s.Trim()).ToArray();
-                        int      idx     = Context.GameState.Random.Next(0, secrets.Length);
-                        ProcessInput(secrets[idx]);
+                        string[] alternatives = command.Split(new[]{'|'}, StringSplitOptions.RemoveEmptyEntries).Select(s => s.Trim()).ToArray();
+                        int      idx     = Context.GameState.Random.Next(0, alternatives.Length);
+                        ProcessInput(alternatives[idx]);
                     } 
                     else ProcessInput(command);
                 }
@@ -491,14 +491,14 @@ namespace StorytellerEngine
             debug?.OnWriteLine(str);
         }
 
-        public void SetTitle(string str)
+        public void SetTitle(string roomName)
         {
             int achievedCount = -1;
             if (Context.Game.Info.HasAchievements)
             {
                 achievedCount = Context.GameState.Achievements.Count(a => a.IsAchieved);
             }
-            Screen.SetTitle(Context.Game.Info.Title, str, Context.GameState.CurrentScore, Context.GameState.MaxScore, achievedCount);
+            Screen.SetTitle(Context.Game.Info.Title, roomName, Context.GameState.CurrentScore, Context.GameState.MaxScore, achievedCount);
         }
 
         public void UpdateTitle()
@@ -521,13 +521,13 @@ namespace StorytellerEngine
         internal void RunDialog()
         {
             CurrentDialog.RunOnce();
-            if (CurrentDialog.HasDialog == true)
+            if (CurrentDialog.HasDialog)
             {
                 var options = CurrentDialog.CurrentOptions.Select(opt => new DialogOption(opt.Key, opt.Value)).ToList();
                 Screen.ShowDialogOptions(options);
             } 
 
-            if (CurrentDialog.HasExited == true)
+            if (CurrentDialog.HasExited)
             {
                 Parser.SetNormalMode();
                 Parser.AfterPlayerAction();

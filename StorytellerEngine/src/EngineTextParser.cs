@@ -77,7 +77,7 @@ public class EngineTextParser
             if (debug != null)
             {
                 debug.OnException(ex);
-                engine.Say($"{{red}}An unhandled error occured. Could you please send error logs to support@storyteller.example - thank you!{{}}");
+                engine.Say("{red}An unhandled error occured. Could you please send error logs to support@storyteller.example - thank you!{}");
                 
             }
             throw;
@@ -164,32 +164,31 @@ public class EngineTextParser
 
         if (parsedCommand.DirectObject?.Noun != null)
         {
-            Item[]? otherTargets = null;
-            otherTargets = FindObjects(parsedCommand.DirectObject.Noun.Value, parsedCommand.DirectObject.Adjectives).ToArray();
-            if (otherTargets.Length > 1)
+            var targets = FindObjects(parsedCommand.DirectObject.Noun.Value, parsedCommand.DirectObject.Adjectives).ToArray();
+            if (targets.Length > 1)
             {
-                otherTargets = verbFilters.Filter(commandContext.Verb, otherTargets);
-                if (otherTargets.Length == 0)
+                targets = verbFilters.Filter(commandContext.Verb, targets);
+                if (targets.Length == 0)
                 {
                     AfterPlayerAction();
                     return false;
                 }
             }
 
-            if (otherTargets.Length == 0)
+            if (targets.Length == 0)
             {
                 Say("I don't see that here.");
                 AfterPlayerAction();
                 return false;
             }
-            else if (otherTargets.Length > 1)
+            else if (targets.Length > 1)
             {
-                HandleMultipleObjects(otherTargets, parsedCommand, false);
+                HandleMultipleObjects(targets, parsedCommand, false);
 
                 return false;
             }
 
-            commandContext.Object = otherTargets[0];
+            commandContext.Object = targets[0];
         }
 
         if (parsedCommand.IndirectPreposition != null)
@@ -198,26 +197,24 @@ public class EngineTextParser
             if (parsedCommand.IndirectObject?.Noun != null)
             {
                 // find indirect object
-                var otherTargets = FindObjects(parsedCommand.IndirectObject.Noun.Value, parsedCommand.IndirectObject.Adjectives).ToArray();
-                if ( otherTargets.Length == 0 )
+                var targets = FindObjects(parsedCommand.IndirectObject.Noun.Value, parsedCommand.IndirectObject.Adjectives).ToArray();
+                if ( targets.Length == 0 )
                 {
                     Say("I don't see that here.");
                     AfterPlayerAction();
                     return false;
                 }
-                else if (otherTargets.Length > 1)
+                else if (targets.Length > 1)
                 {
-                    HandleMultipleObjects(otherTargets, parsedCommand, true);
+                    HandleMultipleObjects(targets, parsedCommand, true);
                     return false;
                 }
 
-                commandContext.IndirectObject = otherTargets[0];
+                commandContext.IndirectObject = targets[0];
             }
         }
 
-        var playerActionExecuted = false;
-        var success = false;
-        ExecuteCommand(parsedCommand, commandContext, out playerActionExecuted, out success);
+        ExecuteCommand(parsedCommand, commandContext, out var playerActionExecuted, out _);
 
         if (playerActionExecuted)
         {
@@ -279,8 +276,8 @@ public class EngineTextParser
 
     private void HandleMultipleObjects(Item[] foundObjects, Parser.ParsedCommand parsedCommand, bool isIndirectObject)
     {
-        var itemSb = string.Join(", the ", foundObjects.Take(foundObjects.Length - 1).Select(t => t.ShortDescription));
-        this.Say($"Which do you mean, the {itemSb} or the {foundObjects[foundObjects.Length - 1].ShortDescription}?");
+        var leadingItems = string.Join(", the ", foundObjects.Take(foundObjects.Length - 1).Select(t => t.ShortDescription));
+        this.Say($"Which do you mean, the {leadingItems} or the {foundObjects[foundObjects.Length - 1].ShortDescription}?");
 
         PreviousParsedCommand = parsedCommand;
         ParseMode = isIndirectObject ? EngineParseMode.MultiTargetIndirectObject : EngineParseMode.MultiTargetObject;
@@ -288,7 +285,7 @@ public class EngineTextParser
 
     private IEnumerable<Item> FindObjects(int noun, IEnumerable<int> adjectives)
     {
-        List<Item> otherTargets = new List<Item>();
+        List<Item> locationTargets = new List<Item>();
 
         var player = Context.GameState.Player;
 
@@ -296,7 +293,7 @@ public class EngineTextParser
         var selfResult = FindContainedObjects(player, noun, adjectives);
 
         // 2. find non-contained entities in location
-        FindLocationTargets(noun, adjectives, otherTargets, player);
+        FindLocationTargets(noun, adjectives, locationTargets, player);
 
         // 3. find in sub objects of location and common targets
         var locationResult = FindContainedObjects(player.Location, noun, adjectives);
@@ -304,15 +301,15 @@ public class EngineTextParser
         var commonResults = FindCommonTargets(player.Location, noun, adjectives);
 
         // 4. Combine results
-        return selfResult.Union(locationResult).Union(commonResults).Union(otherTargets);
+        return selfResult.Union(locationResult).Union(commonResults).Union(locationTargets);
     }
 
-    private void FindLocationTargets(int noun, IEnumerable<int> adjectives, List<Item> otherTargets, PlayerActor player)
+    private void FindLocationTargets(int noun, IEnumerable<int> adjectives, List<Item> locationTargets, PlayerActor player)
     {
         var location = player.Location;
         if (location != null && location.Matches(noun, adjectives))
         {
-            otherTargets.Add(((Item)location));
+            locationTargets.Add(location);
         }
     }
 

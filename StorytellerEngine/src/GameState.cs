@@ -167,9 +167,9 @@ namespace StorytellerEngine
         }
         public ItemWords AddWords(String[] nouns, String[] adjectives)
         {
-            var words = Context.Dictionary;
-            var internalNounIds = nouns.Select(n => words.AddNoun(n)).ToArray();
-            var internalAdjectiveIds = adjectives.Select(a => words.AddAdjective(a)).ToArray();            
+            var dictionary = Context.Dictionary;
+            var internalNounIds = nouns.Select(n => dictionary.AddNoun(n)).ToArray();
+            var internalAdjectiveIds = adjectives.Select(a => dictionary.AddAdjective(a)).ToArray();            
             return new ItemWords(internalNounIds, internalAdjectiveIds);
         }
 
@@ -516,7 +516,7 @@ namespace StorytellerEngine
                 }
                 else 
                 {
-                    var g_evt = new GameEvent()
+                    Events[evt.Key] = new GameEvent()
                     {
                         Counter = evt.Value.Counter,
                         LastFired = evt.Value.LastFired,
@@ -524,7 +524,6 @@ namespace StorytellerEngine
                         Owner = this.Find<Item>(evt.Value.OwnerId)!,
                         Type = evt.Value.Type
                     };
-                    Events[evt.Key] = g_evt;
                 }
             }
 
@@ -548,7 +547,7 @@ namespace StorytellerEngine
         {
             foreach (var kv in saveData.Achievements)
             {
-                var ach = Achievements!.SingleOrDefault(ach => ach.InternalId == kv.Key);
+                var ach = Achievements!.SingleOrDefault(a => a.InternalId == kv.Key);
                 if (ach != null)
                 {
                     ach.IsAchieved = kv.Value.IsAchieved;
