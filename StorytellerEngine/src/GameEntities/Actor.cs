@@ -19,7 +19,7 @@ namespace StorytellerEngine.GameEntities
 
 		public int IdleActionChance { get; set; } = 0;
 
-		public List<(int, string)> IdleActions { get; set; }
+		public List<(int Chance, string Description)> IdleActions { get; set; }
 
 		private ActorDialog actorDialog;
 
@@ -60,8 +60,7 @@ namespace StorytellerEngine.GameEntities
 
 			if (data.ObjectState.ContainsKey("location"))
 			{
-				var location = game.Find<Room>(data.ObjectState["location"].ToString());
-				this.Location = location;
+				this.Location = game.Find<Room>(data.ObjectState["location"].ToString());
 			}
 
 			if (data.ObjectState.ContainsKey("worn"))
@@ -91,7 +90,7 @@ namespace StorytellerEngine.GameEntities
 			var idleActions = desc.GetProperty("idleActions", null);
 			if (idleActions != null)
 			{
-				IdleActions = new List<(int, string)>();
+				IdleActions = new List<(int Chance, string Description)>();
 				var allActions = idleActions.Split(';');
 				foreach (var action in allActions)
 				{
@@ -253,14 +252,14 @@ namespace StorytellerEngine.GameEntities
 		{
 			if (IdleActionChance > 0 && GameState.Random.Next(100) < IdleActionChance)
 			{
-				var totalChance = IdleActions.Sum(x => x.Item1);
+				var totalChance = IdleActions.Sum(x => x.Chance);
 				var number = GameState.Random.Next(totalChance);
 				int i = 0;
 				int sum = 0;
 
 				while (true)
 				{
-					sum += IdleActions[i].Item1;
+					sum += IdleActions[i].Chance;
 					if (number < sum)
 					{
 						break;
@@ -269,7 +268,7 @@ namespace StorytellerEngine.GameEntities
 					i++;
 				}
 
-				Say(IdleActions[i].Item2.Replace("{T}", TheDesc.Capitalize()).Replace("{t}", TheDesc));
+				Say(IdleActions[i].Description.Replace("{T}", TheDesc.Capitalize()).Replace("{t}", TheDesc));
 			}
 		}
 
@@ -331,15 +330,15 @@ namespace StorytellerEngine.GameEntities
 
 		private void WanderNow()
 		{
-			var directions = Location.Exits;
+			var exits = Location.Exits;
 			var possibleDirections = new List<RoomDirections>();
-			foreach (var direction in directions)
+			foreach (var exit in exits)
 			{
-				if (!direction.Value.IsSecret)
+				if (!exit.Value.IsSecret)
 				{
-					if (AllowedLocations.Contains(direction.Value.DestinationId))
+					if (AllowedLocations.Contains(exit.Value.DestinationId))
 					{
-						possibleDirections.Add(direction.Key);
+						possibleDirections.Add(exit.Key);
 					}
 				}
 			}
@@ -350,7 +349,7 @@ namespace StorytellerEngine.GameEntities
 			}
 
 			var d = possibleDirections[GameState.Random.Next(possibleDirections.Count)];
-			var newLocation = GameState.Find<Room>(directions[d].DestinationId);
+			var newLocation = GameState.Find<Room>(exits[d].DestinationId);
 			EnterNewLocation(newLocation, d);
 		}
 	}

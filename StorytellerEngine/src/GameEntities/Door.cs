@@ -29,7 +29,7 @@ namespace StorytellerEngine.GameEntities
         {
             base.CreateFromDescription(desc);
 
-            MyKey = desc.GetProperty(nameof(MyKey).ToLower(), default(string));
+            MyKey = desc.GetProperty(nameof(MyKey).ToLower());
         }
 
         #endregion
@@ -299,8 +299,8 @@ namespace StorytellerEngine.GameEntities
 
             if (player.Location != null)
             {
-                var old_room = player.Location;
-                var dir = old_room.GetDirectionFor(this);
+                var oldRoom = player.Location;
+                var dir = oldRoom.GetDirectionFor(this);
 
                 player.MakePlayerMove(dir);
                 return true;

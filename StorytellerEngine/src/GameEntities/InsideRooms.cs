@@ -107,10 +107,10 @@ public class DarkRoom : InsideRoom
 
     public override bool CanSeeContent(Item item)
     {
-        var ret = base.CanSeeContent(item);
+        var canSee = base.CanSeeContent(item);
 
-        if (HasState(ItemState.LightsOn) || !ret)
-            return ret;
+        if (HasState(ItemState.LightsOn) || !canSee)
+            return canSee;
 
         if (item.HasFlag(ItemFlags.VisibleInDarkness))
             return true;

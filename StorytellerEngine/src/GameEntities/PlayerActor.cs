@@ -48,7 +48,7 @@ namespace StorytellerEngine.GameEntities
             {
                 return OnGo();
             }
-            if ((ctx.Verb == Verbs.Go && IsMovementVerb(ctx.VerbParameter)))
+            if (ctx.Verb == Verbs.Go && IsMovementVerb(ctx.VerbParameter))
             {
                 return HandleMovement(ctx.VerbParameter);
             }
@@ -327,9 +327,9 @@ namespace StorytellerEngine.GameEntities
                 {
                     if (item == this) continue; // skip the player
 
-                    bool fixedItem = item.HasFlag(ItemFlags.Fixed);
-                    bool actor = item is Actor;
-                    if (!fixedItem && !actor
+                    bool isFixed = item.HasFlag(ItemFlags.Fixed);
+                    bool isActor = item is Actor;
+                    if (!isFixed && !isActor
                         && container.CanReachContent(item) && container.CanSeeContent(item))
                     {
                         possibleItems.Add(item);

@@ -75,7 +75,7 @@ namespace StorytellerEngine.GameEntities
             if (player?.Location == this && actor != player)
             {
                 var entryDirectionString = "";
-                string _from = "enters the room from";
+                string arrivalPhrase = "enters the room from";
                 if (entryDirection == RoomDirections.Up)
                 {
                     entryDirectionString = "below";
@@ -94,14 +94,14 @@ namespace StorytellerEngine.GameEntities
                 }
                 else if (entryDirection == RoomDirections.None)
                 {
-                    _from = "appears"; // default here
+                    arrivalPhrase = "appears"; // default here
                     entryDirectionString = "out of nowhere";
                 }
                 else
                 {
                     entryDirectionString = "the " + GameState.InvertDirection(entryDirection).ToString().ToLower();
                 }
-                Say($"{actor.TheDesc.Capitalize()} {_from} {entryDirectionString}.");
+                Say($"{actor.TheDesc.Capitalize()} {arrivalPhrase} {entryDirectionString}.");
             }
             else if (actor == player && !string.IsNullOrWhiteSpace(AchievementForEntering) && !HasItemFlag("Visited"))
             {
@@ -115,7 +115,7 @@ namespace StorytellerEngine.GameEntities
             var player = this.GameState.Player;
             if (player?.Location == this && actor != player)
             {
-                var exitDirectionString = exitDirection.ToString().ToLower() ?? "";
+                var exitDirectionString = exitDirection.ToString().ToLower();
                 Say(actor.TheDesc.Capitalize() + " leaves the room and goes " + exitDirectionString + ".");
             }
         }
@@ -136,30 +136,30 @@ namespace StorytellerEngine.GameEntities
 
         {
             GameContext.Instance.Engine.Say("#" + this.GetShortDescription());
-            bool forceLongDescription = true;
+            bool showLongDescription = true;
             bool hasVisitedBefore = HasVisitedBefore;
 
             if (descriptionRequestedByVerb || GameState.RoomDescriptionMode == RoomDescriptionMode.AlwaysLong)
             {
-                forceLongDescription = true;
+                showLongDescription = true;
             }
             else if (GameState.RoomDescriptionMode == RoomDescriptionMode.AlwaysShort)
             {
 
-                forceLongDescription = false;
+                showLongDescription = false;
             }
             else if (GameState.RoomDescriptionMode == RoomDescriptionMode.FirstLong && hasVisitedBefore)
             {
-                forceLongDescription = false;
+                showLongDescription = false;
             }
 
-            if (forceLongDescription)
+            if (showLongDescription)
             {
                 DescribeRoom();
             }
             else
             {
-                if (GameState.RoomDescriptionMode == RoomDescriptionMode.FirstLong && !forceLongDescription)
+                if (GameState.RoomDescriptionMode == RoomDescriptionMode.FirstLong && !showLongDescription)
                 {
                     GameState.Once("ShortRoomDescriptionExplained", () =>
                     {
@@ -177,7 +177,7 @@ namespace StorytellerEngine.GameEntities
                 }
             }
             DescribeItems();
-            DescribeContainers(forceLongDescription);
+            DescribeContainers(showLongDescription);
             DescribeActors();
 
             if (GameState.ExitDescriptionMode == ExitDescriptionMode.AlwaysShown)
@@ -235,7 +235,7 @@ namespace StorytellerEngine.GameEntities
                 .Where(x => !x.Value.IsSecret && !x.Value.IsSilent)
                 .Where(FilterVisibleExits)
                 .Select(x => x.Key.ToString().ToLower())
-                .OrderBy(x => x).Select(x => x).ToArray();
+                .OrderBy(x => x).ToArray();
             if (exits.Length == 0)
             {
                 Say("As worrysome as that sounds, you do not seem to be able to locate any exits from here.");

@@ -34,7 +34,7 @@ public class Drinkable : Item
 
     protected override bool OnDrink()
     {
-        if (ItemDrinked())
+        if (ItemDrunk())
             return true;
 
         var next = GameState.Find<Item>(AfterDrinkItem);
@@ -53,7 +53,7 @@ public class Drinkable : Item
     /// <summary>
     /// Say that this item was drunk. Return true if the drinking is fully handled.
     /// </summary>
-    protected virtual bool ItemDrinked()
+    protected virtual bool ItemDrunk()
     {
         Say($"You drink {TheDesc}.");
         return false;

@@ -88,7 +88,7 @@ public class Furniture : Container
             
             if (actor is PlayerActor)
             {
-                SayEnteredSublocation();
+                SayEnteredSubLocation();
                 GameState.Player.AfterChangeSubLocation();
             }
 
@@ -100,7 +100,7 @@ public class Furniture : Container
             
             if (actor is PlayerActor)
             {
-                SayEnteredSublocation();
+                SayEnteredSubLocation();
                 GameState.Player.AfterChangeSubLocation();
             }
         }
@@ -114,7 +114,7 @@ public class Furniture : Container
 
     #region "Player overrides
 
-    protected virtual void SayEnteredSublocation()
+    protected virtual void SayEnteredSubLocation()
     {
         var verb = "";
         
