@@ -6,7 +6,7 @@ namespace BradfordMansion.Tests;
 
 public class GameTests
 {
-    // The short route of ../shared/ROUTE.md, cut where the butler has fallen asleep.
+    // The short route through the game, cut where the butler has fallen asleep.
     private const string ShortRouteToSleepingButler = @"
 pull rope
 look

@@ -84,7 +84,7 @@ public class Session
     }
 
     /// <summary>
-    /// The commands of a route in ../shared/ROUTE.md style, one a line.
+    /// The commands of a route, one a line.
     /// </summary>
     public static string[] Route(string text) => text.Split('\n', StringSplitOptions.RemoveEmptyEntries | StringSplitOptions.TrimEntries);
 }

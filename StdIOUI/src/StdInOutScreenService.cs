@@ -152,39 +152,39 @@ public class StdInOutScreenService : IScreenService
             }
             else
             {
-                foreach (var tokenUnEn in sentence.Split(
+                foreach (var rawToken in sentence.Split(
                     new char[] { ' ' },
                     StringSplitOptions.RemoveEmptyEntries))
                 {
-                    string color1 = null;
-                    string color2 = null;
+                    string colorBefore = null;
+                    string colorAfter = null;
                     string suffix = null;
-                    string token = tokenUnEn;
+                    string token = rawToken;
                     if (colorRegex.IsMatch(token))
                     {
-                        Match theMatch = colorRegex.Match(token);
-                        if (theMatch.Groups["colorBefore"].Success)
+                        Match match = colorRegex.Match(token);
+                        if (match.Groups["colorBefore"].Success)
                         {
-                            color1 = theMatch.Groups["colorBefore"].ToString();
+                            colorBefore = match.Groups["colorBefore"].ToString();
                         }
 
-                        if (theMatch.Groups["colorAfter"].Success)
+                        if (match.Groups["colorAfter"].Success)
                         {
-                            color2 = theMatch.Groups["colorAfter"].ToString();
+                            colorAfter = match.Groups["colorAfter"].ToString();
                         }
 
-                        if (theMatch.Groups["suffix"].Success)
+                        if (match.Groups["suffix"].Success)
                         {
-                            suffix = theMatch.Groups["suffix"].ToString();
+                            suffix = match.Groups["suffix"].ToString();
                         }
 
-                        token = theMatch.Groups["word"].ToString();
+                        token = match.Groups["word"].ToString();
                     }
 
-                    if (color1 != null)
+                    if (colorBefore != null)
                     {
                         WriteCurrentLine(false);
-                        System.Console.ForegroundColor = ParseColorCode(color1);
+                        System.Console.ForegroundColor = ParseColorCode(colorBefore);
                     }
 
                     if (token.Length + currentLine.Length + charsInLine + 1 >= lineWidth)
@@ -194,10 +194,10 @@ public class StdInOutScreenService : IScreenService
 
                     currentLine.Append(token + (suffix == null ? " " : ""));
 
-                    if (color2 != null)
+                    if (colorAfter != null)
                     {
                         WriteCurrentLine(false);
-                        System.Console.ForegroundColor = ParseColorCode(color2);
+                        System.Console.ForegroundColor = ParseColorCode(colorAfter);
                         if (suffix != null)
                         {
                             currentLine.Append(suffix + " ");

@@ -353,7 +353,7 @@ namespace StorytellerEngine.GameEntities
 					if (Contents?.Any(i => i.InternalId == itemId) != true)
 					{
 						var item = game.Find<Item>(itemId);
-						this.AddContent(item, (item as Door) == null);
+						this.AddContent(item, item is not Door);
 					}
 				}
 			}

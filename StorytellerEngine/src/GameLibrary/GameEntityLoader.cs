@@ -49,9 +49,9 @@ public static class GameEntityLoader
 
         while (context.PlacementQueue.Count > 0)
         {
-            var item = context.PlacementQueue.Dequeue();
-            var containerName = item.Location;
-            var itemToMove = item.Item;
+            var placement = context.PlacementQueue.Dequeue();
+            var containerName = placement.Location;
+            var itemToMove = placement.Item;
             var container = context.Game.Find<Container>(containerName);
 
             if (itemToMove is Actor actor)

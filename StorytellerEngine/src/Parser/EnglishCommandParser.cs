@@ -427,26 +427,26 @@ namespace StorytellerEngine.Parser
                 return null;
             }
 
-            var theverb = words[0].Single(w => w.Type == WordType.Verb);
+            var verb = words[0].Single(w => w.Type == WordType.Verb);
 
             if (words.Count == 1)
             {
-                return ReturnSingleVerbSentence(theverb);
+                return ReturnSingleVerbSentence(verb);
             }
 
-            if (words.Count == 2 && theverb.Id == Verbs.Help)
+            if (words.Count == 2 && verb.Id == Verbs.Help)
             {
-                return ReturnHelpSentence(theverb, words[1].FirstOrDefault());
+                return ReturnHelpSentence(verb, words[1].FirstOrDefault());
             }
 
-            var matchedRule = grammar.FindMatchingRule(theverb, words);
+            var matchedRule = grammar.FindMatchingRule(verb, words);
 
             if (matchedRule == null)
             {
                 return null;
             }
 
-            var matchedWords = grammar.ApplyRule(matchedRule, theverb, words);
+            var matchedWords = grammar.ApplyRule(matchedRule, verb, words);
 
             if (matchedWords == null)
             {
@@ -470,7 +470,7 @@ namespace StorytellerEngine.Parser
                 return null;
             }
 
-            if (!words.All(w => w.Any(w => w.Type == WordType.Noun || w.Type == WordType.Adjective)))
+            if (!words.All(meanings => meanings.Any(w => w.Type == WordType.Noun || w.Type == WordType.Adjective)))
             {
                 return null;
             }
@@ -506,9 +506,9 @@ namespace StorytellerEngine.Parser
             return reference;
         }
 
-        private ParsedCommand ReturnHelpSentence(Word theverb, Word word)
+        private ParsedCommand ReturnHelpSentence(Word verb, Word word)
         {
-            return new ParsedCommand { Verb = theverb.Id, HelpTopic = word.WordBaseForm };
+            return new ParsedCommand { Verb = verb.Id, HelpTopic = word.WordBaseForm };
         }
 
         private static List<Word[]> ConvertInputToWords(GameContext context, string input)
@@ -627,11 +627,11 @@ namespace StorytellerEngine.Parser
         }
 
 
-        private ParsedCommand ReturnSingleVerbSentence(Word theverb)
+        private ParsedCommand ReturnSingleVerbSentence(Word verb)
         {
-            if (grammar.HasEmptyRule(theverb))
+            if (grammar.HasEmptyRule(verb))
             {
-                return new ParsedCommand { Verb = theverb.Id };
+                return new ParsedCommand { Verb = verb.Id };
             }
 
             return null;

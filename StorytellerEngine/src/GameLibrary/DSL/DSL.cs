@@ -71,9 +71,9 @@ public static class DSL
     {
         var words = ParseNounsAndAdjectives(game, allWords);
 
-        var retVal = new Item(internalId) { ShortDescription = sdesc, LongDescription = ldesc };
+        var item = new Item(internalId) { ShortDescription = sdesc, LongDescription = ldesc };
 
-        return game.AddItem(retVal, words);
+        return game.AddItem(item, words);
     }
 
     public static T CreateRoom<T>(this GameState state) where T : Room, new()
@@ -91,9 +91,7 @@ public static class DSL
     public static ReadableProp CreateReadableProp(this GameState state, string internalId, string sdesc, string ldesc, string readdesc, params string[] words)
     {
         var wordDict = ParseNounsAndAdjectives(state, words);
-        var prop = state.AddItem(new ReadableProp(internalId) { ShortDescription = sdesc, LongDescription = ldesc, ReadDescription = readdesc }, wordDict);
-
-        return prop;
+        return state.AddItem(new ReadableProp(internalId) { ShortDescription = sdesc, LongDescription = ldesc, ReadDescription = readdesc }, wordDict);
     }
 
     public static Prop CreateProp(this GameState state, string sdesc, string ldesc, params string[] allWords)
@@ -104,9 +102,7 @@ public static class DSL
     public static Prop CreatePropWithId(this GameState state, string internalId, string sdesc, string ldesc, params string[] allWords)
     {
         var words = ParseNounsAndAdjectives(state, allWords);
-        var prop = state.AddItem(new Prop(internalId) { ShortDescription = sdesc, LongDescription = ldesc }, words);
-
-        return prop;
+        return state.AddItem(new Prop(internalId) { ShortDescription = sdesc, LongDescription = ldesc }, words);
     }
 
     public static Container CreateContainer(this GameState state, string sdesc, string ldesc, params string[] allWords)
@@ -135,12 +131,10 @@ public static class DSL
             return null;
         }
 
-        var retVal = allWords
+        return allWords
             .Where(w => w.Trim().Length > 0)
             .Select(w => ProcessWords(w.Trim()))
-            .ToArray()
-            ;
-        return retVal;
+            .ToArray();
 
         ItemWords ProcessWords(string words)
         {

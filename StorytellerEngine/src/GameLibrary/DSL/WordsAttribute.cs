@@ -31,19 +31,19 @@ namespace StorytellerEngine.GameLibrary.DSL
 
         public static string[] GetWords(object o)
         {
-            var words = o.GetType().GetCustomAttributes(typeof(WordsAttribute), true).OfType<WordsAttribute>().ToArray();
+            var attributes = o.GetType().GetCustomAttributes(typeof(WordsAttribute), true).OfType<WordsAttribute>().ToArray();
 
-            if (words == null || words.Length == 0)
+            if (attributes == null || attributes.Length == 0)
             {
                 return null;
             }
 
-            if (words.Any(wa => wa.Empty))
+            if (attributes.Any(wa => wa.Empty))
             {
                 return new string[0];
             }
 
-            return words.Select(wa => wa.Words).ToArray();
+            return attributes.Select(wa => wa.Words).ToArray();
 
         }
     }
