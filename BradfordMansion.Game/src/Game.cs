@@ -50,13 +50,13 @@ namespace BradfordMansion.Game
         {
             DSL.CreateItem<CellarTrapdoor>(game, "cellar, trapdoor");
 
-            game.AddRoom<Cellar>(new Cellar()).AddContainedItem(DSL.CreateItem<CellarLightSwitch>(game));
-            game.AddRoom<Larder>(new Larder()).AddContainedItem(DSL.CreateProp(game, "ice blocks", "Large blocks of ice that help keep the larder cool, even in the summer.", "large ice, block cube ice").WithFlags(ItemFlags.NotMovable)).AddContainedItem(DSL.CreateItem<MeatSlab>(game));
+            game.AddRoom(new Cellar()).AddContainedItem(DSL.CreateItem<CellarLightSwitch>(game));
+            game.AddRoom(new Larder()).AddContainedItem(DSL.CreateProp(game, "ice blocks", "Large blocks of ice that help keep the larder cool, even in the summer.", "large ice, block cube ice").WithFlags(ItemFlags.NotMovable)).AddContainedItem(DSL.CreateItem<MeatSlab>(game));
             DSL.CreateItem<MeatPiece>(game);
-            game.AddRoom<RootCellar>(new RootCellar()).AddContainedItem(DSL.CreateItem<Potatoes>(game));
+            game.AddRoom(new RootCellar()).AddContainedItem(DSL.CreateItem<Potatoes>(game));
             DSL.CreateItem<SmallSackOfPotatoes>(game);
             DSL.CreateItem<WineCellarDoor>(game, "wine cellar, door");
-            game.AddRoom<WineCellar>(new WineCellar()).AddContainedItem(DSL.CreateItem<WineBottle>(game));
+            game.AddRoom(new WineCellar()).AddContainedItem(DSL.CreateItem<WineBottle>(game));
             DSL.CreateItem<DruggedWineBottle>(game);
         }
         private void InitializeCemetery(GameState game)

@@ -5,11 +5,11 @@ using static StorytellerEngine.Utils.StringExtensions;
 
 namespace BradfordMansion.Game.Items;
 
-[Words($"dull carving, knife")]
+[Words("dull carving, knife")]
 public class CarvingKnife : Item {
     public CarvingKnife() : base(nameof(CarvingKnife)) {
         ShortDescription = @"dull carving knife";
-        LongDescription = $@"A nice carving knife. The handle is made of wood and is decorated
+        LongDescription = @"A nice carving knife. The handle is made of wood and is decorated
 with a celtic pattern. The blade feels dull.";
         ScoreForPickingUp = 1;
     }

@@ -3,7 +3,7 @@ using StorytellerEngine.GameLibrary.DSL;
 
 namespace BradfordMansion.Game.Items;
 
-[Words($"wood wooden glass display, cabinet")]
+[Words("wood wooden glass display, cabinet")]
 public class GlassCabinet : Container {
     public GlassCabinet() : base(nameof(GlassCabinet)) {
         ShortDescription = "glass cabinet";
@@ -15,7 +15,7 @@ public class GlassCabinet : Container {
     }
     protected override bool OnOpen() {
         if(HasState(ItemState.Locked)) {
-            Say($@"You try to open the glass cabinet, but the hinges are really stuck. 
+            Say(@"You try to open the glass cabinet, but the hinges are really stuck. 
                     No amount of force seems to be enough to open it. Maybe lubricating would help?");
             return true;
         }

@@ -3,11 +3,11 @@ using StorytellerEngine.GameEntities;
 using StorytellerEngine.GameLibrary.DSL;
 namespace BradfordMansion.Game.Items;
 
-[Words($"knife, knifesharpener sharpener")]
+[Words("knife, knifesharpener sharpener")]
 public class Knifesharpener : Item {
     public Knifesharpener() : base(nameof(Knifesharpener)) {
         ShortDescription = @"knifesharpener";
-        LongDescription = $@"A small device that has two circular plates attached to
+        LongDescription = @"A small device that has two circular plates attached to
 				each other. It can be used to sharpen a knife.";
         ScoreForPickingUp = 1;
     }

@@ -3,7 +3,7 @@ using StorytellerEngine.GameEntities;
 using StorytellerEngine.GameLibrary.DSL;
 namespace BradfordMansion.Game.Items;
 
-[Words($"thick double mansion main, entrance door")]
+[Words("thick double mansion main, entrance door")]
 public class MansionDoor : Door {
     public MansionDoor() : base(nameof(MansionDoor)) {
         ShortDescription = @"mansion door";

@@ -4,11 +4,11 @@ using StorytellerEngine.GameEntities;
 using StorytellerEngine.GameLibrary.DSL;
 namespace BradfordMansion.Game.Items;
 
-[Words($"sharp sharpened carving, knife")]
+[Words("sharp sharpened carving, knife")]
 public class SharpenedCarvingKnife : Item {
     public SharpenedCarvingKnife() : base(nameof(SharpenedCarvingKnife)) {
         ShortDescription = @"sharp carving knife";
-        LongDescription = $@"A nice carving knife. The handle is made of wood and is decorated
+        LongDescription = @"A nice carving knife. The handle is made of wood and is decorated
 						with a celtic pattern. It is very sharp.";
     }
     protected override bool OnUseWith(Item indirectObject) {

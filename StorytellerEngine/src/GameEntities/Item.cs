@@ -826,7 +826,7 @@ public class Item
     }
     protected virtual bool OnKick()
     {
-        Say($"Vandalism is not tolerated in this game.");
+        Say("Vandalism is not tolerated in this game.");
         return true;
     }
     protected virtual bool OnLieInto()

@@ -93,15 +93,15 @@ public class WineBottle : Item
             return true;
         }
 
-        if (indirectObject is GroundFloor.WineGlassWithWine wineAndGlass)
+        if (indirectObject is GroundFloor.WineGlassWithWine glassWithWine)
         {
-            Say(wineAndGlass.TheDesc.Capitalize() + " is already full.");
+            Say(glassWithWine.TheDesc.Capitalize() + " is already full.");
             return true;
         }
 
-        if (indirectObject is GroundFloor.WineGlassWithDruggedWine druggedWine)
+        if (indirectObject is GroundFloor.WineGlassWithDruggedWine glassWithDruggedWine)
         {
-            Say(druggedWine.TheDesc.Capitalize() + " is already full.");
+            Say(glassWithDruggedWine.TheDesc.Capitalize() + " is already full.");
             return true;
         }
 

@@ -44,10 +44,10 @@ bouquet in front of this crypt.";
 is just an empty space, no casket, no urn, nothing. Which is very strange.");
                 SetItemFlag("ForcedOpen");
 
-                MasterBedroomKey key = GameState.Find<MasterBedroomKey>(null);
+                MasterBedroomKey key = GameState.Find<MasterBedroomKey>();
 
                 ReadableProp note = GameState.Find<ReadableProp>("CryptNote");
-                Item fifthNorthernCryptInside = GameState.Find<FifthNorthernCryptInside>(null);
+                Item fifthNorthernCryptInside = GameState.Find<FifthNorthernCryptInside>();
                 fifthNorthernCryptInside.UnsetState(ItemState.Closed);
                 if (key.Container == fifthNorthernCryptInside)
                 {

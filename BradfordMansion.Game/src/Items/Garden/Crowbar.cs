@@ -1,4 +1,3 @@
-using System;
 using BradfordMansion.Game.Items.Cemetery;
 using StorytellerEngine.GameEntities;
 using StorytellerEngine.GameLibrary.DSL;
@@ -14,11 +13,9 @@ public class Crowbar : Item
         LongDescription = "A metal crowbar, about 50 centimeters in length (about 1.5 feet).";
         ScoreForPickingUp = 1;
 
-        RegisterUseWithAndOnHandler(
-            new Action<MausoleumDoor>(OnUseOnMausoleumDoor));
+        RegisterUseWithAndOnHandler<MausoleumDoor>(OnUseOnMausoleumDoor);
 
-        RegisterUseWithAndOnHandler(
-            new Action<FifthNorthernCrypt>(OnUseOnCrypt));
+        RegisterUseWithAndOnHandler<FifthNorthernCrypt>(OnUseOnCrypt);
     }
 
     private void OnUseOnCrypt(FifthNorthernCrypt crypt)

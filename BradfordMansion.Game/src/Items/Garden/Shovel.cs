@@ -15,7 +15,7 @@ public class Shovel : Item
 
     protected override bool OnDigWith()
     {
-        if (GameState.Player.Location == GameState.Find<VegetableGarden>(null))
+        if (GameState.Player.Location == GameState.Find<VegetableGarden>())
         {
             if (GameState.HasGameFlag("DiggedInGarden"))
             {
@@ -24,7 +24,7 @@ public class Shovel : Item
             else
             {
                 GameState.SetGameFlag("DiggedInGarden");
-                GardenGateKey gardenKey = GameState.Find<GardenGateKey>(null);
+                GardenGateKey gardenKey = GameState.Find<GardenGateKey>();
                 Say(
                     $"You dig around the garden, and find {{white}}{gardenKey.ADesc},{{}} which you put into your pocket.");
 

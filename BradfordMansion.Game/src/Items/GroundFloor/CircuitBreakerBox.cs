@@ -20,7 +20,7 @@ public class CircuitBreakerBox : Prop
 		base.Describe(byVerb);
 		if (HasState(ItemState.Closed)) { Say("It is closed."); return; }
 		string descText = "It is open. It contains all the circuit breakers for the mansion.";
-		if (!GameContext.Instance.GameState.HasGameFlag("CellarCircuitBreakerFixed"))
+		if (!GameState.HasGameFlag("CellarCircuitBreakerFixed"))
 		{
 			descText += @" Looks like the circuit breaker that reads {white}cellar{} is burned out.
 						It might need replacement.";

@@ -19,8 +19,8 @@ public class CupOfSoapWater : Item
         if (indirectObject is GlassCabinet gc) { Lubricate(gc); return true; }
         if (indirectObject is GlassCabinetHinge) 
         { 
-            GlassCabinet thinge = GameState.Find<GlassCabinet>();
-            Lubricate(thinge);
+            GlassCabinet cabinet = GameState.Find<GlassCabinet>();
+            Lubricate(cabinet);
             return true;
         }
         return base.OnUseWith(indirectObject);
@@ -29,8 +29,8 @@ public class CupOfSoapWater : Item
     {
         if (indirectObject is GlassCabinetHinge) 
         { 
-            GlassCabinet thinge = GameState.Find<GlassCabinet>();
-            Lubricate(thinge);
+            GlassCabinet cabinet = GameState.Find<GlassCabinet>();
+            Lubricate(cabinet);
             return true; 
         }
         Say($"I don't think I should pour {TheDesc} into {indirectObject.TheDesc}.");
@@ -40,8 +40,8 @@ public class CupOfSoapWater : Item
     {
         if (indirectObject is GlassCabinetHinge) 
         { 
-            GlassCabinet thinge = GameState.Find<GlassCabinet>();
-            Lubricate(thinge);
+            GlassCabinet cabinet = GameState.Find<GlassCabinet>();
+            Lubricate(cabinet);
             return true; 
         }
         Say($"I don't think I should pour {TheDesc} onto {indirectObject.TheDesc}.");

@@ -22,12 +22,11 @@ the doorbell.";
     }
     protected override bool OnPull()
     {
-		GameState gameState = GameContext.Instance.GameState;
-		GameContext.Instance.Engine.Say("DING DONG!");
-		if (!gameState.HasGameFlag("MansionDoorBellRang"))
+		Say("DING DONG!");
+		if (!GameState.HasGameFlag("MansionDoorBellRang"))
 		{
-			gameState.SetGameFlag("MansionDoorBellRang");
-			gameState.AddScore(1);
+			GameState.SetGameFlag("MansionDoorBellRang");
+			GameState.AddScore(1);
 			SetTrigger("OpenDoor", 2);
 		}
 		return true;
@@ -44,8 +43,8 @@ the doorbell.";
 		Say(@"The mansion door opens and an elderly man looks at you from inside. Judging by
 							the way he is dressed, he should probably be the butler.");
 		Say("");
-		GameContext.Instance.GameState.Find<Butler>().SayAsActor("Please do come in.");
+		GameState.Find<Butler>().SayAsActor("Please do come in.");
         Say("He then steps back away from the door.");
-		GameContext.Instance.GameState.Find<MansionDoor>().UnsetState(ItemState.Closed | ItemState.Locked);
+		GameState.Find<MansionDoor>().UnsetState(ItemState.Closed | ItemState.Locked);
     }
 }

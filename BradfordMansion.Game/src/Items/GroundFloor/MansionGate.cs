@@ -34,7 +34,7 @@ public class MansionGate : Door
             return canEnter;
         }
 
-        if (GameState.Player.IsCarrying(GameState.Find<BradfordWill>(null)))
+        if (GameState.Player.IsCarrying(GameState.Find<BradfordWill>()))
         {
             GameContext.Instance.Engine.TheEnd();
             return false;

@@ -49,7 +49,7 @@ public class SleepingPill : Item
 
     private void PutSleepingPillIntoWineBottle(WineBottle wine)
     {
-        GameState.SwapItems(wine, GameState.Find<DruggedWineBottle>(null));
+        GameState.SwapItems(wine, GameState.Find<DruggedWineBottle>());
         GameState.RemoveItem(this);
         Say($@"You drop {TheDesc} into {wine.TheDesc}, and shake it so it would dissolve.
 						Drugged wine, et voila!");

@@ -54,7 +54,7 @@ public class SmallSack : Item
     private bool FillSackWithPotatoes()
     {
         Say ("You fill the sack with potatoes.");
-        GameState.SwapItems (this, GameState.Find<SmallSackOfPotatoes>(null));
+        GameState.SwapItems (this, GameState.Find<SmallSackOfPotatoes>());
         GameState.AddScore(1);
         return true;
     }

@@ -81,7 +81,7 @@ public class SmallSoapBar : Item
 
     private void PutSoapBarIntoWaterCup(CupOfWater waterCup)
     {
-        CupOfSoapWater newItem = GameState.Find<CupOfSoapWater>(null);
+        CupOfSoapWater newItem = GameState.Find<CupOfSoapWater>();
 
         GameState.SwapItems(waterCup, newItem);
         GameState.RemoveItem(this);

@@ -18,14 +18,14 @@ public class WineGlass : Item
     {
         if (indirectObject is WineBottle)
         {
-            GameState.SwapItems(this, GameState.Find<WineGlassWithWine>(null));
+            GameState.SwapItems(this, GameState.Find<WineGlassWithWine>());
             Say("You pour wine into " + TheDesc + ".");
             return true;
         }
 
         if (indirectObject is DruggedWineBottle)
         {
-            GameState.SwapItems(this, GameState.Find<WineGlassWithDruggedWine>(null));
+            GameState.SwapItems(this, GameState.Find<WineGlassWithDruggedWine>());
             Say("You pour wine into " + TheDesc + ".");
             return true;
         }
@@ -37,14 +37,14 @@ public class WineGlass : Item
     {
         if (indirectObject is WineBottle)
         {
-            GameState.SwapItems(this, GameState.Find<WineGlassWithWine>(null));
+            GameState.SwapItems(this, GameState.Find<WineGlassWithWine>());
             Say("You pour wine into " + TheDesc + ".");
             return true;
         }
 
         if (indirectObject is DruggedWineBottle)
         {
-            GameState.SwapItems(this, GameState.Find<WineGlassWithDruggedWine>(null));
+            GameState.SwapItems(this, GameState.Find<WineGlassWithDruggedWine>());
             Say("You pour wine into " + TheDesc + ".");
             return true;
         }

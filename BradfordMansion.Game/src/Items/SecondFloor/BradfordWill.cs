@@ -2,7 +2,7 @@ using StorytellerEngine.GameEntities;
 using StorytellerEngine.GameLibrary.DSL;
 namespace BradfordMansion.Game.Items.SecondFloor;
 
-[Words($"large yellow bradford, will envelope")]
+[Words("large yellow bradford, will envelope")]
 public class BradfordWill : Item {
     public BradfordWill() : base(nameof(BradfordWill)) {
         ShortDescription = @"large yellow envelope";
@@ -10,7 +10,7 @@ public class BradfordWill : Item {
         ScoreForPickingUp = 10;
     }
     protected override bool OnOpen() {
-        Say($"You should just return to your law firm and let the big boys open this envelope. No need to touch it!");
+        Say("You should just return to your law firm and let the big boys open this envelope. No need to touch it!");
         return true;
     }
 }

@@ -4,7 +4,7 @@ using StorytellerEngine.GameLibrary.DSL;
 using static StorytellerEngine.Utils.StringExtensions;
 namespace BradfordMansion.Game.Items.SecondFloor;
 
-[Words($"wood wooden simple butler's butler room, door")]
+[Words("wood wooden simple butler's butler room, door")]
 public class ButlersRoomDoor : Door {
     public ButlersRoomDoor() : base(nameof(ButlersRoomDoor)) {
         ShortDescription = @"wooden door";

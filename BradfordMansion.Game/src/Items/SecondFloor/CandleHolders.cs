@@ -33,7 +33,7 @@ the sconce?)";
     }
 
     void CheckCombination() {
-        var candleHolders = new bool[] { 
+        var pulled = new bool[] { 
             GameState.Find<FirstCandleHolder>().HasState(ItemState.Pulled), 
             GameState.Find<SecondCandleHolder>().HasState(ItemState.Pulled),
             GameState.Find<ThirdCandleHolder>().HasState(ItemState.Pulled),
@@ -45,13 +45,13 @@ the sconce?)";
             GameState.Find<NinthCandleHolder>().HasState(ItemState.Pulled),
             GameState.Find<TenthCandleHolder>().HasState(ItemState.Pulled),
         };
-        var done = GameState.HasGameFlag("SecretPassageOpened");
-        var correct = !candleHolders[0] && candleHolders[1] && !candleHolders[2] && candleHolders[3] && !candleHolders[4] && !candleHolders[5] && !candleHolders[6] && candleHolders[7] && candleHolders[8] && !candleHolders[9];
-        if(done && !correct) {
-            Say($"A wallpanel sides back in place, closing the secret passage.");
+        var passageOpen = GameState.HasGameFlag("SecretPassageOpened");
+        var correct = !pulled[0] && pulled[1] && !pulled[2] && pulled[3] && !pulled[4] && !pulled[5] && !pulled[6] && pulled[7] && pulled[8] && !pulled[9];
+        if(passageOpen && !correct) {
+            Say("A wallpanel sides back in place, closing the secret passage.");
             GameState.UnsetGameFlag("SecretPassageOpened");
             GameState.Find<SecretPassageProp>().UnsetState(ItemState.Open);
-        } else if (!done) {
+        } else if (!passageOpen) {
             if (correct) {
                 Say(@"There is a loud click from within the wall, and a wallpanel on the
 western wall slides open, revealing a secret passage that leads west!");

@@ -2,7 +2,7 @@ using StorytellerEngine.GameEntities;
 using StorytellerEngine.GameLibrary.DSL;
 namespace BradfordMansion.Game.Items.SecondFloor;
 
-[Words($"bradford black, coat")]
+[Words("bradford black, coat")]
 public class CoatOfLordBradford : Wearable {
     public CoatOfLordBradford() : base(nameof(CoatOfLordBradford)) {
         ShortDescription = @"black coat";

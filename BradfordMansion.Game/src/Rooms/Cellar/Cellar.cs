@@ -12,7 +12,7 @@ public class Cellar : DarkRoom {
 				Passages lead north and south, while a door blocks the eastern corridor. From the looks
 				of it, it leads into the wine cellar. The southern corridor has a musty stench to it
 				as well.";
-        DarkDescription = $@"It is very dark down here without lights, you cannot really go further
+        DarkDescription = @"It is very dark down here without lights, you cannot really go further
 				than the stairs. Above you is the kitchen. There is
                 a lightswitch on the wall here.";
         Exits.UpTo<CellarTrapdoor>();

@@ -9,7 +9,7 @@ public class Larder : DarkRoom {
         LongDescription = @"This is the larder, and it is very chilly here. There are huge ice blocks
 				near the wall that keep the place cool. A large slab of meat hangs from the ceiling,
 				otherwise the room seems empty. A passage leads back south.";
-        DarkDescription = $"It is very dark here, you see nothing.";
+        DarkDescription = "It is very dark here, you see nothing.";
         Exits.SouthTo<Cellar>();
     }
 }

@@ -1,3 +1,4 @@
+using BradfordMansion.Game.Items.Cellar;
 using StorytellerEngine.GameEntities;
 using static StorytellerEngine.GameLibrary.DSL.RoomDSL;
 
@@ -6,9 +7,9 @@ namespace BradfordMansion.Game.Rooms.Cellar;
 public class WineCellar : DarkRoom {
     public WineCellar() : base("WineCellar") {
         ShortDescription = "Wine cellar";
-        LongDescription = $@"This is the wine cellar. The walls are lined with racks
+        LongDescription = @"This is the wine cellar. The walls are lined with racks
 that can hold wine.";
-        DarkDescription = $@"It is very dark here, you see nothing.";
-        Exits.WestTo<BradfordMansion.Game.Items.Cellar.WineCellarDoor>();
+        DarkDescription = @"It is very dark here, you see nothing.";
+        Exits.WestTo<WineCellarDoor>();
     }
 }

@@ -36,13 +36,13 @@ namespace BradfordMansion.Game.Rooms.GroundFloor
                 if (butler.Location != this)
                 {
                     butler.EnterNewLocation(this, RoomDirections.South);
-                    StorytellerEngine.GameEntities.Item.Say(@"The butler runs in front of you and shouts 'Stop!'.
+                    Say(@"The butler runs in front of you and shouts 'Stop!'.
 							He is now blocking your way as he
 							continues: 'You are not allowed to go upstairs!'");
                 }
                 else
                 {
-                    StorytellerEngine.GameEntities.Item.Say(@"The butler stands in front of you and says 'Stop! You are
+                    Say(@"The butler stands in front of you and says 'Stop! You are
 							not allowed to go upstairs!'");
                 }
 
