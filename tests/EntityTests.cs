@@ -72,10 +72,13 @@ public class EntityTests
         Assert.Contains("They are just walls.", session.Play("examine wall"));
         Assert.Contains("I don't see that here.", session.Play("examine sky"));
         Assert.Contains("The floor seems to be fixed in place", session.Play("take floor"));
+
+        session.State.PutPlayerInLocation("Kitchen");
+        Assert.Contains("The tap cannot be closed.", session.Play("close tap"));
     }
 
     [Fact]
-    public void SurfacesAndChairsHoldWhatIsOnThem_AndChairsAreSatOnOrIn()
+    public void SurfacesAndChairsHoldWhatIsOnThem_AndChairsAndBedsAreUsedOnOrIn()
     {
         var session = new Session();
 
@@ -87,6 +90,39 @@ public class EntityTests
         session.Play("stand up");
         session.State.Find<Chair>("DiningHallChair")!.MakeSitIntoChair();
         Assert.Contains("You sit in the chair.", session.Play("sit in chair"));
+        session.Play("stand up");
+
+        session.State.PutPlayerInLocation("MaidsRoom");
+        Assert.Contains("You lie in the bed.", session.Play("lie in bed"));
+        Assert.Contains("You are already lying on the bed.", session.Play("lie on bed"));
+        Assert.Contains("You sit on the bed.", session.Play("sit on bed"));
+    }
+
+    private class Clock : Item
+    {
+        public int Ticks;
+
+        public Clock() : base("Clock") { }
+
+        public void Start() => SetTrigger("Tick", 1);
+
+        protected override void OnEvent(string name)
+        {
+            Ticks++;
+            SetTrigger("Tick", 1);
+        }
+    }
+
+    [Fact]
+    public void ATriggerSetAgainWhileItFiresFiresAgain()
+    {
+        var session = new Session();
+        var clock = new Clock();
+
+        clock.Start();
+        session.Play("wait", "wait", "wait");
+
+        Assert.Equal(3, clock.Ticks);
     }
 
     [Fact]

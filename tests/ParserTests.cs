@@ -109,6 +109,9 @@ public class ParserTests
         session.State.PutPlayerInLocation("FrontOfMausoleum");
         session.State.Player.AddContent(session.State.Find<Crowbar>()!);
         Assert.Contains("force the mausoleum door open", session.Play("use crowbar on mausoleum door"));
+
+        session.State.Find<Crowbar>()!.RegisterVerbHandler(Verbs.Drop, () => false);
+        Assert.Contains("You drop the crowbar.", session.Play("drop crowbar"));
     }
 
     [Fact]

@@ -346,7 +346,7 @@ namespace StorytellerEngine
                     evt.Owner.TriggerEvent(evt.Name);
                     if (evt.Type == GameEventType.Daemon)
                         evt.LastFired = CurrentTurn;
-                    else
+                    else if (Events.GetValueOrDefault(eventKeyValue.Key) == evt)
                         Events.Remove(eventKeyValue.Key);
                 }
             }

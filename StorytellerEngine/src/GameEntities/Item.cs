@@ -274,7 +274,7 @@ public class Item
 
     protected void SayOnce(string s)
     {
-        var qualifier = $"sayonce_{s.GetHashCode()}";
+        var qualifier = $"sayonce_{s}";
         if (!HasItemFlag(qualifier))
         {
             SetItemFlag(qualifier);
@@ -404,7 +404,6 @@ public class Item
                 return true;
             }
         }
-        else
         {
             if (ctx.Verb == Dict.Verbs.Break && !ctx.IndirectPreposition.HasValue) { return OnBreak(); }
             if (ctx.Verb == Dict.Verbs.Break && ctx.IndirectPreposition == Dict.Prepositions.With) { return OnBreakWith(ctx.IndirectObject); }

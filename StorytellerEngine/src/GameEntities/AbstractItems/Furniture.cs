@@ -16,7 +16,7 @@ public class Furniture : Container
         if (!HasFlag(ItemFlags.SitOn))
             return base.OnSitOnto();
         
-        if (EnterSubLocation(GameState.Player, ItemState.Sitting))
+        if (EnterSubLocation(GameState.Player, ItemState.Sitting, ItemFlags.SitOn))
         {
             ActorSatDown(GameState.Player);
             return true;
@@ -30,7 +30,7 @@ public class Furniture : Container
         if (!HasFlag(ItemFlags.SitIn))
             return base.OnSitInto();
         
-        if (EnterSubLocation(GameState.Player, ItemState.Sitting))
+        if (EnterSubLocation(GameState.Player, ItemState.Sitting, ItemFlags.SitIn))
         {
             ActorSatDown(GameState.Player);
             return true;
@@ -44,7 +44,7 @@ public class Furniture : Container
         if (!HasFlag(ItemFlags.LieIn))
             return base.OnLieInto();
         
-        if (EnterSubLocation(GameState.Player, ItemState.Lying))
+        if (EnterSubLocation(GameState.Player, ItemState.Lying, ItemFlags.LieIn))
         {
             ActorLayDown(GameState.Player);
             return true;
@@ -58,7 +58,7 @@ public class Furniture : Container
         if (!HasFlag(ItemFlags.LieOn))
             return base.OnLieOnto();
         
-        if (EnterSubLocation(GameState.Player, ItemState.Lying))
+        if (EnterSubLocation(GameState.Player, ItemState.Lying, ItemFlags.LieOn))
         {
             ActorLayDown(GameState.Player);
             return true;
@@ -71,12 +71,12 @@ public class Furniture : Container
 
     #region Private
 
-    private bool EnterSubLocation(Actor actor, ItemState subLocationState)
+    private bool EnterSubLocation(Actor actor, ItemState subLocationState, ItemFlags subLocation)
     {
         if (actor.Container == this && actor.HasState(subLocationState))
         {
             if (actor is PlayerActor)
-                SayAlreadyInSubLocation();
+                SayAlreadyInSubLocation(subLocation);
             
             return true;
         }
@@ -88,7 +88,7 @@ public class Furniture : Container
             
             if (actor is PlayerActor)
             {
-                SayEnteredSubLocation();
+                SayEnteredSubLocation(subLocation);
                 GameState.Player.AfterChangeSubLocation();
             }
 
@@ -100,7 +100,7 @@ public class Furniture : Container
             
             if (actor is PlayerActor)
             {
-                SayEnteredSubLocation();
+                SayEnteredSubLocation(subLocation);
                 GameState.Player.AfterChangeSubLocation();
             }
         }
@@ -114,7 +114,7 @@ public class Furniture : Container
 
     #region "Player overrides
 
-    protected virtual void SayEnteredSubLocation()
+    protected virtual void SayEnteredSubLocation(ItemFlags subLocation)
     {
         var verb = "";
         
@@ -126,16 +126,16 @@ public class Furniture : Container
 
         var sublocation = "";
 
-        if (HasFlag(ItemFlags.LieOn | ItemFlags.SitOn))
+        if ((subLocation & (ItemFlags.LieOn | ItemFlags.SitOn)) > 0)
             sublocation = "on";
-        else if (HasFlag(ItemFlags.LieIn | ItemFlags.SitIn))
+        else if ((subLocation & (ItemFlags.LieIn | ItemFlags.SitIn)) > 0)
             sublocation = "in";
         else throw new InvalidOperationException();
 
         Say($"You {verb} {sublocation} {TheDesc}.");
     }
 
-    protected virtual void SayAlreadyInSubLocation()
+    protected virtual void SayAlreadyInSubLocation(ItemFlags subLocation)
     {
         var verb = "";
         
@@ -147,9 +147,9 @@ public class Furniture : Container
 
         var sublocation = "";
 
-        if (HasFlag(ItemFlags.LieOn | ItemFlags.SitOn))
+        if ((subLocation & (ItemFlags.LieOn | ItemFlags.SitOn)) > 0)
             sublocation = "on";
-        else if (HasFlag(ItemFlags.LieIn | ItemFlags.SitIn))
+        else if ((subLocation & (ItemFlags.LieIn | ItemFlags.SitIn)) > 0)
             sublocation = "in";
         else throw new InvalidOperationException();
 

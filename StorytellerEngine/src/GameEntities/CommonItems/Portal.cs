@@ -154,7 +154,7 @@ public class WaterTap : Prop
             $@"No need to close {TheDesc}, after you {{yellow}}fill{{}} things from {TheDesc} I'll make sure
 					it is closed, don't worry!");
 
-        return base.OnOpen();
+        return base.OnClose();
     }
 
     #endregion
