@@ -1,4 +1,5 @@
 using System.Text;
+using StorytellerEngine.Runtimes.Console;
 using StorytellerEngine.Services;
 using Xunit;
 
@@ -15,6 +16,24 @@ public class ServicesTests
         Assert.Contains("Bye!", session.Play("quit"));
         Assert.False(session.Engine.IsEngineRunning);
         Assert.Equal(EngineState.Terminated, session.Engine.State);
+    }
+
+    [Fact]
+    public void TheConsoleScreenEndsTheWordsBeforeAHeading()
+    {
+        var console = System.Console.Out;
+        var output = new StringWriter();
+        System.Console.SetOut(output);
+        try
+        {
+            new StdInOutScreenService().WriteLine("Some words\n#Heading");
+        }
+        finally
+        {
+            System.Console.SetOut(console);
+        }
+
+        Assert.Equal(new[] { "Some words", "Heading" }, output.ToString().Split('\n', StringSplitOptions.RemoveEmptyEntries | StringSplitOptions.TrimEntries));
     }
 
     [Fact]

@@ -144,6 +144,11 @@ public class StdInOutScreenService : IScreenService
             }
             else if (sentence[0] == '#')
             {
+                if (currentLine.Length > 0 || charsInLine > 0)
+                {
+                    WriteCurrentLine(true);
+                }
+
                 System.Console.ForegroundColor = ConsoleColor.White;
                 System.Console.WriteLine(sentence.Substring(1).Trim());
                 System.Console.ForegroundColor = ConsoleColor.Gray;
