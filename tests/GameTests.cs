@@ -1,5 +1,6 @@
 using StorytellerEngine.Services;
 using StorytellerEngine.GameEntities;
+using BradfordMansion.Game.Items.GroundFloor;
 using Xunit;
 
 namespace BradfordMansion.Tests;
@@ -102,6 +103,23 @@ n";
 
         session.Engine.ProcessInput("");
         Assert.False(session.Engine.IsEngineRunning);
+    }
+
+    [Fact]
+    public void TheSoapBarIsNotPutIntoTheGlassCabinet_ButDissolvesInACupOfWater()
+    {
+        var session = new Session();
+        var soap = session.State.Find<SmallSoapBar>()!;
+        session.State.PutPlayerInLocation("DiningHall");
+        session.State.Player.AddContent(soap);
+
+        var refused = session.Play("put soap in cabinet");
+        Assert.Contains("Maybe if you dissolved the soap in something?", refused);
+        Assert.DoesNotContain("closed", refused);
+        Assert.Same(session.State.Player, soap.Container);
+
+        session.Play("s", "open cupboard", "take cup", "fill cup from tap");
+        Assert.Contains("You dissolve the small soapbar in the cup of water.", session.Play("put soap in cup"));
     }
 
     [Fact]

@@ -64,6 +64,7 @@ public class SmallSoapBar : Item
             Say(
                 "You cannot use " + TheDesc +
                 " to lubricate the hinges, you need to get the lubricant inside the hinge. Maybe if you dissolved the soap in something?");
+            return true;
         }
         else if (indirectObject is Cup)
         {
